@@ -23,7 +23,7 @@ namespace Taggy.Module.Cloud
         /// Time of the last online check; MinValue means none yet in this run.
         /// </summary>
         public static DateTime DataOra_UltimoControllo = DateTime.MinValue;
-        static string URL_Cloud = "https://www.labelcloud.example";
+        static string URL_Cloud = Environment.GetEnvironmentVariable("TAGGY_URL_CLOUD") ?? "https://www.labelcloud.example";
         /// <summary>
         /// One shared client for the whole process, with a 10-second timeout on every call.
         /// </summary>

@@ -13,7 +13,7 @@ namespace Taggy.Installer.UC
     /// Last wizard step. It runs the whole installation as soon as it is loaded, then turns the
     /// Next button into the closing button.
     /// </summary>
-    public class _06_Installazione_Step : UserControl
+    public partial class _06_Installazione_Step : UserControl
     {
         private Label statusLabel;
 

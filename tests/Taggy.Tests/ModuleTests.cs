@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Taggy.Module.BO;
+using Taggy.Module.Cloud;
+using Taggy.Module.Utility;
+using Xunit;
+
+namespace Taggy.Tests
+{
+    /// <summary>Taggy.Module's public calls (M1-M11) and the label model.</summary>
+    public class ModuleTests
+    {
+        private static Etic_Main Etichetta_DiOgniTipo()
+        {
+            Etic_Main e = new Etic_Main { Larghezza_mm = 100, Altezza_mm = 50 };
+            Bitmap punto = new Bitmap(4, 2);
+            punto.SetPixel(1, 1, Color.Black);
+            foreach (string tipo in new[] { "LI", "RE", "TE", "IM", "BC", "QC" })
+            {
+                Etic_Oggetto o = new Etic_Oggetto(e) { TIPO = tipo, X1 = 10, Y1 = 5, X2 = 30, Y2 = 15, Pen_Width = 2, Testo = "T" + tipo };
+                if (tipo == "LI") o.Y2 = 5;
+                if (tipo == "TE") o.Font = new Font("DejaVu Sans", 14, FontStyle.Bold);
+                if (tipo == "IM") o.Immagine = punto;
+                e.Lista_Oggetti.Add(o);
+            }
+            return e;
+        }
+
+        private static string Ultimo_Lavoro(string stampante, DateTime dopo)
+        {
+            string cartella = Path.Combine(Environment.GetEnvironmentVariable("TAGGY_SPOOL") ?? "/var/spool/taggy", stampante);
+            FileInfo file = new DirectoryInfo(cartella).GetFiles().Where(f => f.LastWriteTimeUtc >= dopo).OrderBy(f => f.LastWriteTimeUtc).LastOrDefault();
+            Assert.NotNull(file);
+            return File.ReadAllText(file.FullName);
+        }
+
+        [Fact]
+        public void M1_GeneraZPL_UnCampoPerTipo()
+        {
+            string zpl = new StampaEtichetta_Helper().GeneraZPL(Etichetta_DiOgniTipo());
+            // 203 DPI: 10 mm = 79 dots, 5 mm = 39, 30 mm = 239, 20 mm wide = 159, 10 mm high = 79; pen 2 = 6 dots.
+            Assert.StartsWith("^XA", zpl);
+            Assert.EndsWith("^XZ", zpl);
+            Assert.Contains("^FO79,39" + Environment.NewLine + "^GB160,6,6,B,0", zpl);
+            Assert.Contains("^FO79,39" + Environment.NewLine + "^GB159,79,6", zpl);
+            Assert.Contains("^FO90,50" + Environment.NewLine + "^A0N,57,60" + Environment.NewLine + "^FDTTE", zpl);
+            Assert.Contains("^FO79,39^GFA,", zpl);
+            Assert.Contains("^BY3,2,159" + Environment.NewLine + "^BCN,159,N" + Environment.NewLine + "^FDTBC", zpl);
+            Assert.Contains("^BQN,2,5" + Environment.NewLine + "^FDQA,TQC", zpl);
+        }
+
+        [Theory]
+        [InlineData(90, "^FO279,79", "^BCR,")]
+        [InlineData(180, "^FO559,279", "^BCI,")]
+        [InlineData(270, "^FO39,559", "^BCB,")]
+        public void M1_GeneraZPL_RuotaLeCoordinate(int orientamento, string origine, string barcode)
+        {
+            Etic_Main e = Etichetta_DiOgniTipo();
+            e.Orientamento = orientamento;
+            e.Lista_Oggetti.RemoveAll(o => o.TIPO != "BC");
+            string zpl = new StampaEtichetta_Helper().GeneraZPL(e);
+            Assert.Contains(origine + Environment.NewLine + "^BY3", zpl);
+            Assert.Contains(barcode, zpl);
+        }
+
+        [Fact]
+        public void M2_D8_StampaMista_BitmapEdCampiNativi_AllaStampante()
+        {
+            DateTime prima = DateTime.UtcNow.AddSeconds(-1);
+            string err = null;
+            Globale_Module.StampaEtic_Helper.StampaEtichetta_ZplMisto(Etichetta_DiOgniTipo(), "Taggy_ZPL", ref err);
+            Assert.Null(err);
+            string zpl = Ultimo_Lavoro("Taggy_ZPL", prima);
+            Assert.StartsWith("^XA", zpl);
+            Assert.Contains("^FO0,0^GFA,", zpl);
+            Assert.Contains("^BCN,", zpl);
+            Assert.Contains("^BQN,2,5", zpl);
+            Assert.EndsWith("^XZ", zpl);
+            Assert.Equal(1, zpl.Split(new[] { "^GFA" }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void M1_StampaZplPuro_AllaStampante()
+        {
+            DateTime prima = DateTime.UtcNow.AddSeconds(-1);
+            string err = null;
+            Etic_Main e = Etichetta_DiOgniTipo();
+            e.Lista_Oggetti.RemoveAll(o => o.TIPO != "RE");
+            new StampaEtichetta_Helper().Stampa_Etichetta_ZPL_Puro(e, "Taggy_ZPL", ref err);
+            Assert.Null(err);
+            // The CUPS queue reports 200 DPI: 10 mm = 78 dots.
+            Assert.Contains("^FO78,39", Ultimo_Lavoro("Taggy_ZPL", prima));
+        }
+
+        [Fact]
+        public void Image2ZPL_BitmapPiccolo_ByteDelCampoGFA()
+        {
+            using (Bitmap bmp = new Bitmap(10, 2))
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) g.Clear(Color.White);
+                bmp.SetPixel(0, 0, Color.Black);
+                bmp.SetPixel(9, 0, Color.Black);
+                bmp.SetPixel(7, 1, Color.FromArgb(100, 100, 100));
+                bmp.SetPixel(8, 1, Color.FromArgb(200, 200, 200));
+                Assert.Equal("^FO3,4^GFA,4,4,2,8040" + "0100", Image2ZPL.Convert.BitmapToZPLII(bmp, 3, 4));
+            }
+        }
+
+        [Fact]
+        public void M3_InviaZplInRete_ArrivaAlDestinatario()
+        {
+            TcpListener ascolto = new TcpListener(IPAddress.Loopback, 0);
+            ascolto.Start();
+            int porta = ((IPEndPoint)ascolto.LocalEndpoint).Port;
+            Task<string> ricevuto = Task.Run(() =>
+            {
+                using (TcpClient c = ascolto.AcceptTcpClient())
+                using (StreamReader r = new StreamReader(c.GetStream(), Encoding.ASCII))
+                    return r.ReadToEnd();
+            });
+            StampantiHelper.Invia_ZPL_StampanteRete("^XA^FDciao^FS^XZ", "127.0.0.1", porta);
+            Assert.Equal("^XA^FDciao^FS^XZ", ricevuto.Result);
+            ascolto.Stop();
+        }
+
+        [Fact]
+        public void M4_ElencaStampanti_TrovaLaCodaCups()
+        {
+            InfoStampante s = StampantiHelper.ElencaStampanti().Single(x => x.Nome == "Taggy_ZPL");
+            Assert.True(s.Locale);
+            Assert.False(s.DiRete);
+            Assert.Equal("Taggy_ZPL", s.PercorsoCompleto);
+            Assert.Equal("socket://127.0.0.1:9100", s.Porta);
+        }
+
+        [Fact]
+        public async Task M5_Controlla_SenzaAccesso_EConAccessoRifiutato()
+        {
+            string err = null;
+            Cripto_Helper.CancellaFile_Login(ref err);
+            Assert.Contains("Utente non loggato", await Cloud_Helper.Controlla(true));
+
+            // With a saved sign-in the service is asked; its refusal comes back, and the local files are gone.
+            Cripto_Helper.SalvaFile_Login("mario", "segreta", "LIC-1", ref err);
+            Cripto_Helper.SalvaFile_Stampanti(new List<L_STAMPANTI> { new L_STAMPANTI { NOME_INTERNO = "A" } }, ref err);
+            Assert.Null(err);
+            Assert.Contains("Accesso negato", await Cloud_Helper.Controlla(true));
+            Assert.False(File.Exists(Cripto_Helper.File_Login));
+            Assert.Null(Cripto_Helper.LeggiFile_Stampanti(ref err));
+        }
+
+        [Fact]
+        public async Task M5_LeAltreChiamate_RicevonoIlRifiuto()
+        {
+            Assert.Contains("Accesso negato", await Cloud_Helper.AggiornaPassword_Cloud("mario", "vecchia", "nuova", null));
+            Assert.Contains("Accesso negato", (await Cloud_Helper.CreaUtenteTrial_Cloud(new CreaUtente_Request { Utente = "mario" })).Errore);
+
+            string err = null;
+            Cripto_Helper.CancellaFile_Login(ref err);
+            Assert.Contains("Utente non loggato", await Cloud_Helper.AggiornaStampanti_SulCloud(new List<L_STAMPANTI>()));
+            Cripto_Helper.SalvaFile_Login("mario", "segreta", "LIC-1", ref err);
+            Assert.Contains("Accesso negato", await Cloud_Helper.AggiornaStampanti_SulCloud(new List<L_STAMPANTI>()));
+            Cripto_Helper.CancellaFile_Login(ref err);
+        }
+
+        [Fact]
+        public void M6_CriptoHelper_FileCriptati_EFileRovinato()
+        {
+            string err = null;
+            Cripto_Helper.SalvaFile_Login("mario", "segreta", "LIC-1", ref err);
+            Assert.DoesNotContain("segreta", File.ReadAllText(Cripto_Helper.File_Login));
+            Login_Dati letto = Cripto_Helper.LeggiFile_Login(ref err);
+            Assert.Equal(("mario", "segreta", "LIC-1"), (letto.Utente, letto.Password, letto.Licenza));
+
+            File.WriteAllText(Cripto_Helper.File_Login, "non criptato");
+            Assert.Null(Cripto_Helper.LeggiFile_Login(ref err));
+            Assert.StartsWith("Cripto_Helper.Leggi_DatiCriptati: ", err);
+            Cripto_Helper.CancellaFile_Login(ref err);
+        }
+
+        [Fact]
+        public void M7_ScambioEditorServizio_NelDatabase()
+        {
+            Aiuto.Connetti();
+            string err = null;
+            Utility_Module.ManagVsServ_AggiornaProgettoAttivo("/progetti/uno.tgyp", ref err);
+            Assert.Null(err);
+            Assert.Equal("/progetti/uno.tgyp", Utility_Module.ManagVsServ_LeggiProgettoAttivo(ref err));
+
+            Utility_Module.ServVsManag_AggiornaProgettoAttivo("/progetti/due.tgyp", ref err);
+            DateTime primo = Utility_Module.ServVsManag_Leggi(ref err).ULTIMO_AGG;
+            System.Threading.Thread.Sleep(20);
+            Utility_Module.ServVsManag_AggiornaDataOra(ref err);
+            Assert.Equal("/progetti/due.tgyp", Utility_Module.ServVsManag_LeggiProgettoAttivo(ref err));
+            Assert.True(Utility_Module.ServVsManag_Leggi(ref err).ULTIMO_AGG > primo);
+
+            Utility_Module.ServVsManag_AzzeraTutto(ref err);
+            Assert.Null(err);
+            // The row is gone: the next read makes an empty one.
+            Assert.Null(Utility_Module.ServVsManag_LeggiProgettoAttivo(ref err));
+            Assert.Null(err);
+        }
+
+        [Fact]
+        public void M8_D6_D7_EtichettaSalvataERiletta_StessiElementi()
+        {
+            Etic_Main e = Etichetta_DiOgniTipo();
+            string err = null;
+            string file = Utility_Module.SalvaFile_DiTesto(JsonConvert.SerializeObject(e, Formatting.Indented), ref err, Path.Combine(Path.GetTempPath(), "prova_taggy"), "tgye");
+            Assert.EndsWith("prova_taggy.tgye", file);
+
+            Etic_Main letta = Utility_Module.Apri_Etichetta(file, ref err);
+            Assert.Null(err);
+            Assert.Equal(e.Lista_Oggetti.Select(o => (o.TIPO, o.X1, o.Y1, o.X2, o.Y2, o.Testo)), letta.Lista_Oggetti.Select(o => (o.TIPO, o.X1, o.Y1, o.X2, o.Y2, o.Testo)));
+            Assert.Equal(new Font("DejaVu Sans", 14, FontStyle.Bold), letta.Lista_Oggetti.Single(o => o.TIPO == "TE").Font);
+            Bitmap immagine = (Bitmap)letta.Lista_Oggetti.Single(o => o.TIPO == "IM").Immagine;
+            Assert.Equal((4, 2), (immagine.Width, immagine.Height));
+            Assert.Equal(Color.Black.ToArgb(), immagine.GetPixel(1, 1).ToArgb());
+            Assert.Equal(6, letta.Lista_Oggetti.Select(o => o.OID).Distinct().Count());
+            Assert.Equal(letta.Lista_Oggetti.Max(o => o.OID) + 1, letta.Oggetti_OID_Max);
+
+            Assert.Null(Utility_Module.Apri_Etichetta(file + ".manca", ref err));
+            Assert.Contains("file non trovato", err);
+        }
+
+        [Fact]
+        public void M8_CaricaFileProgetto_EstensioneEFileMancante()
+        {
+            string err = null;
+            string base_ = Path.Combine(Path.GetTempPath(), "progetto_taggy");
+            File.WriteAllText(base_ + ".tgyp", "{\"Triggers\":[{\"Nome\":\"Avvio\"}]}");
+            Assert.Equal("Avvio", Utility_Module.Carica_FileProgetto(base_, ref err).Triggers.Single().Nome);
+            Assert.Null(Utility_Module.Carica_FileProgetto(base_ + ".json", ref err));
+            Assert.StartsWith("Utility_Module.Carica_FileProgetto: Progetto ", err);
+        }
+
+        [Fact]
+        public void M9_CopiaEConfronto_EImpostazioniDesigner()
+        {
+            string err = null;
+            L_STAMPANTI copia = new L_STAMPANTI();
+            Utility_Module.Copia_Proprieta_Oggetto(new L_STAMPANTI { NOME_INTERNO = "Etichette", NOME_REALE = "Taggy_ZPL" }, copia, ref err);
+            Assert.Equal(("Etichette", "Taggy_ZPL"), (copia.NOME_INTERNO, copia.NOME_REALE));
+
+            Progetto_class a = new Progetto_class { Triggers = { new Trigger { Nome = "1" }, new Trigger { Nome = "2" } } };
+            Progetto_class b = new Progetto_class { Triggers = { new Trigger { Nome = "2" }, new Trigger { Nome = "1" } } };
+            Assert.False(Utility_Module.OggettiSonoUguali(a, b, ref err));
+            b.Triggers.Reverse();
+            Assert.True(Utility_Module.OggettiSonoUguali(a, b, ref err));
+
+            Aiuto.Connetti();
+            Utility_Module.Scrivi_Impostazioni_Designer(new Impostazioni_Designer { DPI_SCHERMO_X = 72, DPI_SCHERMO_Y = 144 }, ref err);
+            Assert.Null(err);
+            Impostazioni_Designer letto = Utility_Module.Leggi_Impostazioni_Designer(ref err, 1, 1);
+            Assert.Equal((72f, 144f), (letto.DPI_SCHERMO_X, letto.DPI_SCHERMO_Y));
+        }
+
+        [Fact]
+        public void M10_AccessoCartellaLocale()
+        {
+            Assert.True(FolderAccessChecker.Accesso_Consentito(Path.GetTempPath(), null, null, null));
+            Assert.False(FolderAccessChecker.Accesso_Consentito("/non/esiste/taggy", "u", "p", null));
+        }
+
+        [Fact]
+        public void M11_IdentificativiHardware()
+        {
+            Identificativi_Hardware hw = InfoSistema.Recupera_IdentificativiHardware();
+            Assert.NotNull(hw.Mac_Addresses);
+            Assert.DoesNotContain("N/A", new[] { hw.HDD_SerialNumber, hw.CPU_ID, hw.Motherboard_SerialNumber, hw.OS_InstallationId });
+        }
+
+        [Fact]
+        public void Crea_Bitmap_Etichetta_PixelDegliElementi()
+        {
+            Etic_Main e = new Etic_Main { Larghezza_mm = 50.8f, Altezza_mm = 25.4f };
+            e.Lista_Oggetti.Add(new Etic_Oggetto(e) { TIPO = "RE", X1 = 2.54f, Y1 = 2.54f, X2 = 25.4f, Y2 = 12.7f, Pen_Width = 1 });
+            e.Lista_Oggetti.Add(new Etic_Oggetto(e) { TIPO = "QC", X1 = 30, Y1 = 2, X2 = 45, Y2 = 20, Testo = "Taggy" });
+            classe_Disegno d = new classe_Disegno(false);
+            using (Bitmap senza = d.Crea_Bitmap_Etichetta(e, 100, 100, false))
+            using (Bitmap con = d.Crea_Bitmap_Etichetta(e, 100, 100, true))
+            {
+                Assert.Equal((200, 100), (senza.Width, senza.Height));
+                // The rectangle's border is black, its inside and the paper white.
+                Assert.Equal(Color.Black.ToArgb(), senza.GetPixel(10, 30).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), senza.GetPixel(50, 30).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), senza.GetPixel(150, 90).ToArgb());
+                // The QR code's top-left finder square is there only with barcodes.
+                int x = (int)(30 / 25.4 * 100) + 1, y = (int)(2 / 25.4 * 100) + 1;
+                Assert.Equal(Color.White.ToArgb(), senza.GetPixel(x, y).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), con.GetPixel(x, y).ToArgb());
+            }
+        }
+    }
+}
