@@ -85,7 +85,9 @@ compila() {
 
   # The tests run from a folder of the layout, as the installer does, with xunit's console runner.
   cp -r tests/Taggy.Tests/bin/Release/net48 "$PACCHETTO/Taggy.Test"
-  cp "$HOME"/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* build/native/*.so "$PACCHETTO/Taggy.Test/"
+  local pacchetti
+  pacchetti=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+  cp "$pacchetti"/xunit.runner.console/2.9.3/tools/net48/* build/native/*.so "$PACCHETTO/Taggy.Test/"
 }
 
 case "${1:-}" in

@@ -183,7 +183,7 @@ namespace DevExpress.XtraBars.Ribbon
             foreach (RibbonPage pagina in Pages)
             {
                 TabPage scheda = new TabPage(pagina.Text) { Name = pagina.Name };
-                FlowLayoutPanel gruppi = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
+                FlowLayoutPanel gruppi = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
                 foreach (RibbonPageGroup gruppo in pagina.Groups)
                 {
                     GroupBox riquadro = new GroupBox { Text = gruppo.Text, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };

@@ -174,7 +174,7 @@ namespace DevExpress.XtraVerticalGrid
 
         private void Griglia_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            griglia.Rows[e.RowIndex].ErrorText = null;
+            griglia.Rows[e.RowIndex].Cells[1].ErrorText = null;
             if (caricamento || e.ColumnIndex != 1 || !griglia.IsCurrentCellInEditMode) return;
             var args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
             ValidatingEditor?.Invoke(this, args);
@@ -182,7 +182,7 @@ namespace DevExpress.XtraVerticalGrid
             {
                 // The editor stays open with the error shown.
                 e.Cancel = true;
-                griglia.Rows[e.RowIndex].ErrorText = args.ErrorText;
+                griglia.Rows[e.RowIndex].Cells[1].ErrorText = args.ErrorText;
                 return;
             }
         }
@@ -196,7 +196,7 @@ namespace DevExpress.XtraVerticalGrid
             }
             catch (Exception ex)
             {
-                griglia.Rows[e.RowIndex].ErrorText = ex.Message;
+                griglia.Rows[e.RowIndex].Cells[1].ErrorText = ex.Message;
             }
         }
 

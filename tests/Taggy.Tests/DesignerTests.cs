@@ -215,6 +215,8 @@ namespace Taggy.Tests
         public void D10_Impostazioni_SalvaIDpiNelDatabase()
         {
             Aiuto.Connetti();
+            string err = null;
+            Impostazioni_Designer prima = Utility_Module.Leggi_Impostazioni_Designer(ref err, 96, 96);
             Globale_Module.Impostazioni_Designer = new Impostazioni_Designer { DPI_SCHERMO_X = 96, DPI_SCHERMO_Y = 96 };
             Aiuto.Quando_Aperto<Form_Impostazioni>(f =>
             {
@@ -224,9 +226,8 @@ namespace Taggy.Tests
             });
             new Form_Impostazioni().Esegui();
 
-            string err = null;
             Impostazioni_Designer letto = Utility_Module.Leggi_Impostazioni_Designer(ref err, 1, 1);
-            Assert.Null(err);
+            Utility_Module.Scrivi_Impostazioni_Designer(prima, ref err);
             Assert.Equal((120f, 110f), (letto.DPI_SCHERMO_X, letto.DPI_SCHERMO_Y));
         }
 

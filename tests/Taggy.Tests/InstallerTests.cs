@@ -112,6 +112,7 @@ namespace Taggy.Tests
             using (RegistryKey chiave = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\Taggy"))
             {
                 Assert.Equal("\"" + Path.Combine(cartella, "Taggy.Installer", "Taggy.Installer.exe") + "\" disinstalla", chiave.GetValue("UninstallString"));
+                Assert.Equal(Path.Combine(cartella, "Taggy.Manager", "Taggy.Manager.exe"), chiave.GetValue("DisplayIcon"));
             }
             using (ServiceController sc = new ServiceController("Taggy.Servizio"))
             {

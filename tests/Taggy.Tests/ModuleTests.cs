@@ -9,7 +9,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Taggy.Module.BO;
+using DevExpress.XtraEditors;
 using Taggy.Module.Cloud;
+using Taggy.Module.Forms;
 using Taggy.Module.Utility;
 using Xunit;
 
@@ -81,7 +83,8 @@ namespace Taggy.Tests
             string zpl = Ultimo_Lavoro("Taggy_ZPL", prima);
             Assert.StartsWith("^XA", zpl);
             Assert.Contains("^FO0,0^GFA,", zpl);
-            Assert.Contains("^BCN,", zpl);
+            // The CUPS queue reports 200 DPI: the barcode lies where the bitmap does, 10 mm = 78 dots.
+            Assert.Contains("^FO78,39" + Environment.NewLine + "^BY2,2,157" + Environment.NewLine + "^BCN,", zpl);
             Assert.Contains("^BQN,2,5", zpl);
             Assert.EndsWith("^XZ", zpl);
             Assert.Equal(1, zpl.Split(new[] { "^GFA" }, StringSplitOptions.None).Length - 1);
@@ -172,6 +175,32 @@ namespace Taggy.Tests
         }
 
         [Fact]
+        public void M5_NuovaPassword_EdNuovoUtente_MostranoIlRifiuto()
+        {
+            Login_Dati dati = new Login_Dati { Utente = "mario", Password = "vecchia" };
+            string err = null;
+            Aiuto.Quando_Aperto<Form_NuovaPassword>(f =>
+            {
+                Aiuto.Campo<TextEdit>(f, "textEdit_Password").Text = "nuova";
+                Aiuto.Campo<TextEdit>(f, "textEdit_Conferma").Text = "nuova";
+                // The refusal is shown; then the user gives up.
+                Aiuto.Chiudi_MessageBox(_ => Aiuto.Quando_Aperto<Form_NuovaPassword>(g => Aiuto.Clic(g, "simpleButton_Annulla")));
+                Aiuto.Clic(f, "simpleButton_OK");
+            });
+            Assert.False(new Form_NuovaPassword().Esegui(ref dati, ref err));
+            Assert.Contains("Accesso negato", err);
+            Assert.Equal("vecchia", dati.Password);
+
+            Aiuto.Quando_Aperto<Form_NuovoUtente>(f =>
+            {
+                Aiuto.Campo<TextEdit>(f, "textEdit_Utente").Text = "nuovo";
+                Aiuto.Chiudi_MessageBox(_ => Aiuto.Quando_Aperto<Form_NuovoUtente>(g => Aiuto.Clic(g, "simpleButton_Annulla")));
+                Aiuto.Clic(f, "simpleButton_OK");
+            });
+            Assert.Null(new Form_NuovoUtente().Esegui());
+        }
+
+        [Fact]
         public void M6_CriptoHelper_FileCriptati_EFileRovinato()
         {
             string err = null;
@@ -243,7 +272,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M9_CopiaEConfronto_EImpostazioniDesigner()
+        public void M9_CopiaEConfronto()
         {
             string err = null;
             L_STAMPANTI copia = new L_STAMPANTI();
@@ -256,11 +285,6 @@ namespace Taggy.Tests
             b.Triggers.Reverse();
             Assert.True(Utility_Module.OggettiSonoUguali(a, b, ref err));
 
-            Aiuto.Connetti();
-            Utility_Module.Scrivi_Impostazioni_Designer(new Impostazioni_Designer { DPI_SCHERMO_X = 72, DPI_SCHERMO_Y = 144 }, ref err);
-            Assert.Null(err);
-            Impostazioni_Designer letto = Utility_Module.Leggi_Impostazioni_Designer(ref err, 1, 1);
-            Assert.Equal((72f, 144f), (letto.DPI_SCHERMO_X, letto.DPI_SCHERMO_Y));
         }
 
         [Fact]

@@ -147,9 +147,8 @@ namespace Taggy.Module.Utility
                 // sending throws.
                 disegno.Sto_Stampando = true;
 
-                // This local hides the field, so the object conversions below still scale with the
-                // field DPI, not the value resolved here.
-                int DPI = 0;
+                // The printer's resolution goes into the DPI field, so the bitmap and the barcode
+                // fields below scale alike.
                 Utility_Module.Imposta_Stampante(ref nomeStampante, ref DPI, ref err);
                 // An empty printer name ends the print silently with no error text.
                 if (err != null || string.IsNullOrWhiteSpace(nomeStampante)) return;

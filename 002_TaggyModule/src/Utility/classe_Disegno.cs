@@ -474,9 +474,11 @@ namespace Taggy.Module.Utility
             };
             using (Bitmap codice = writer.Write(o.Testo))
             {
-                float modulo = Math.Max(1, o.BarCode_LargBarraPiuStretta * mmPerInch / 203f * sx);
+                int modulo = Math.Max(1, (int)Math.Round(o.BarCode_LargBarraPiuStretta * mmPerInch / 203f * sx));
                 g.InterpolationMode = InterpolationMode.NearestNeighbor;
+                g.PixelOffsetMode = PixelOffsetMode.Half;
                 g.DrawImage(codice, px.X, px.Y, codice.Width * modulo, px.Height);
+                g.PixelOffsetMode = PixelOffsetMode.Default;
             }
         }
 
@@ -488,15 +490,13 @@ namespace Taggy.Module.Utility
             if (string.IsNullOrEmpty(o.Testo)) return;
             QRCodeGenerator.ECCLevel livello;
             if (!Enum.TryParse(o.QRCode_PercentErrore, out livello)) livello = QRCodeGenerator.ECCLevel.Q;
+            int modulo = Math.Max(1, (int)Math.Round(o.QRCode_DimModulo * mmPerInch / 203f * sx));
             using (QRCodeGenerator generatore = new QRCodeGenerator())
             using (QRCodeData dati = generatore.CreateQrCode(o.Testo, livello))
             using (QRCode qr = new QRCode(dati))
-            using (Bitmap codice = qr.GetGraphic(1, Color.Black, Color.White, false))
+            using (Bitmap codice = qr.GetGraphic(modulo, Color.Black, Color.White, false))
             {
-                float modulo = Math.Max(1, o.QRCode_DimModulo * mmPerInch / 203f * sx);
-                g.InterpolationMode = InterpolationMode.NearestNeighbor;
-                g.PixelOffsetMode = PixelOffsetMode.Half;
-                g.DrawImage(codice, px.X, px.Y, codice.Width * modulo, codice.Height * modulo);
+                g.DrawImage(codice, px.X, px.Y, codice.Width, codice.Height);
             }
         }
 

@@ -209,7 +209,7 @@ namespace Taggy.Installer.UC
                 key.SetValue("InstallLocation", System.IO.Directory.GetParent(installPath));
                 // The uninstaller is the copied installer started with the argument "disinstalla".
                 key.SetValue("UninstallString", "\"" + uninstaller_ExePath + "\" disinstalla");
-                key.SetValue("DisplayIcon", System.IO.Path.Combine(installPath, "Taggy.Manager", "Taggy.Manager.exe"));
+                key.SetValue("DisplayIcon", System.IO.Path.Combine(System.IO.Directory.GetParent(installPath).FullName, "Taggy.Manager", "Taggy.Manager.exe"));
                 key.SetValue("InstallDate", DateTime.Now.ToString("yyyyMMdd"));
                 key.SetValue("NoModify", 1, Microsoft.Win32.RegistryValueKind.DWord);
                 key.SetValue("NoRepair", 1, Microsoft.Win32.RegistryValueKind.DWord);
