@@ -118,7 +118,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M3_InviaZplInRete_ArrivaAlDestinatario()
+        public async Task M3_InviaZplInRete_ArrivaAlDestinatario()
         {
             TcpListener ascolto = new TcpListener(IPAddress.Loopback, 0);
             ascolto.Start();
@@ -130,7 +130,7 @@ namespace Taggy.Tests
                     return r.ReadToEnd();
             });
             StampantiHelper.Invia_ZPL_StampanteRete("^XA^FDciao^FS^XZ", "127.0.0.1", porta);
-            Assert.Equal("^XA^FDciao^FS^XZ", ricevuto.Result);
+            Assert.Equal("^XA^FDciao^FS^XZ", await ricevuto);
             ascolto.Stop();
         }
 
