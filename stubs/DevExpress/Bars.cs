@@ -218,7 +218,7 @@ namespace DevExpress.XtraBars.Ribbon
             pulsante.Name = item.Name;
             pulsante.Image = item.ImageOptions.LargeImage ?? item.ImageOptions.Image;
             pulsante.TextImageRelation = TextImageRelation.ImageAboveText;
-            pulsante.Size = new Size(Math.Max(item.LargeWidth, 80), Math.Max(Height - 70, 40));
+            pulsante.Size = new Size(Math.Max(item.LargeWidth, 80), Math.Max(Height - 85, 40));
             if (item.ItemAppearance.Normal.Options.UseFont) pulsante.Font = item.ItemAppearance.Normal.Font;
             pulsante.Click += (s, e) => item.PerformClick();
             return pulsante;

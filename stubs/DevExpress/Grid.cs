@@ -73,9 +73,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class RowCellStyleEventArgs : EventArgs
     {
-        public RowCellStyleEventArgs(int riga, GridColumn colonna) { RowHandle = riga; Column = colonna; }
+        public RowCellStyleEventArgs(int riga) { RowHandle = riga; }
         public int RowHandle { get; }
-        public GridColumn Column { get; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
@@ -204,7 +203,7 @@ namespace DevExpress.XtraGrid
         private void GridControl_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             if (MainView == null || e.RowIndex < 0) return;
-            var args = new RowCellStyleEventArgs(e.RowIndex, Columns[e.ColumnIndex].Tag as GridColumn);
+            var args = new RowCellStyleEventArgs(e.RowIndex);
             args.Appearance.BackColor = e.CellStyle.BackColor;
             MainView.Solleva_RowCellStyle(args);
             e.CellStyle.BackColor = args.Appearance.BackColor;

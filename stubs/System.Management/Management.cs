@@ -20,7 +20,6 @@ namespace System.Management
     {
         private readonly List<ManagementObject> oggetti;
         public ManagementObjectCollection(List<ManagementObject> oggetti) { this.oggetti = oggetti; }
-        public int Count { get { return oggetti.Count; } }
         public IEnumerator GetEnumerator() { return oggetti.GetEnumerator(); }
     }
 

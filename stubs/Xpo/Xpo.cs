@@ -15,7 +15,6 @@ namespace DevExpress.Xpo.DB
 
     public interface IDataStore
     {
-        AutoCreateOption AutoCreateOption { get; }
         IDbConnection Apri_Connessione();
     }
 
@@ -84,9 +83,6 @@ namespace DevExpress.Xpo
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public class KeyAttribute : Attribute
     {
-        public KeyAttribute() { }
-        public KeyAttribute(bool autoGenerate) { AutoGenerate = autoGenerate; }
-        public bool AutoGenerate { get; }
     }
 
     public interface IDataLayer
