@@ -48,9 +48,11 @@ avvia_servizi() {
   fi
 
   # CUPS with a raw queue for the labels.
-  if [ ! -S /run/cups/cups.sock ]; then
+  # (a socket or lock file may be left from a scheduler or display that is no longer running)
+  if ! lpstat -r 2>/dev/null | grep -q 'is running'; then
+    rm -f /run/cups/cups.sock
     cupsd
-    for _ in $(seq 1 60); do [ -S /run/cups/cups.sock ] && break; sleep 0.5; done
+    for _ in $(seq 1 60); do lpstat -r 2>/dev/null | grep -q 'is running' && break; sleep 0.5; done
   fi
   lpstat -p Taggy_ZPL >/dev/null 2>&1 || lpadmin -p Taggy_ZPL -E -v socket://127.0.0.1:9100
 
@@ -63,7 +65,7 @@ avvia_servizi() {
   # A display.
   if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:99
-    [ -e /tmp/.X11-unix/X99 ] || { nohup Xvfb :99 -screen 0 1600x1000x24 >/tmp/taggy_xvfb.log 2>&1 & sleep 1; }
+    kill -0 $(cat /tmp/.X99-lock 2>/dev/null) 2>/dev/null || { rm -f /tmp/.X99-lock /tmp/.X11-unix/X99; nohup Xvfb :99 -screen 0 1600x1000x24 >/tmp/taggy_xvfb.log 2>&1 & sleep 1; }
   fi
 }
 
