@@ -73,7 +73,7 @@ compila() {
   dotnet build Taggy.slnx -c Release -v q -nologo
   dotnet build tests/Taggy.Tests/Taggy.Tests.csproj -c Release -v q -nologo
   mkdir -p build/native
-  gcc -shared -fPIC -o build/native/libwinspool.Drv.so stubs/native/winspool.c
+  gcc -shared -fPIC -o build/native/libwinspool.Drv.so stubs/native/winspool.c -l:libcups.so.2
   gcc -shared -fPIC -o build/native/libadvapi32.so stubs/native/advapi32.c -lcrypt
   gcc -shared -fPIC -o build/native/libkernel32.so stubs/native/kernel32.c
 

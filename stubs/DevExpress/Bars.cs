@@ -110,7 +110,8 @@ namespace DevExpress.XtraBars
 
         public override void PerformClick()
         {
-            Checked = !Checked;
+            // An item of a group stays pressed when clicked again; only another item of the group unpresses it.
+            Checked = GroupIndex > 0 || !Checked;
             base.PerformClick();
         }
     }

@@ -1,6 +1,7 @@
 /* Stand-in for the Windows spooler (winspool.Drv) where the OS is not Windows: each document that
  * WritePrinter sends is written as one file in the spool folder (TAGGY_SPOOL, default /var/spool/taggy),
- * under a folder named after the printer. */
+ * under a folder named after the printer. OpenPrinterA opens only the names that CUPS, which the print
+ * dialog lists, knows as printers. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -8,6 +9,10 @@
 #include <sys/time.h>
 
 typedef struct { char nome[256]; FILE *file; } Stampante;
+
+/* From libcups.so.2; the destination is only checked for and freed. */
+void *cupsGetNamedDest(void *http, const char *nome, const char *istanza);
+void cupsFreeDests(int quante, void *destinazioni);
 
 static const char *cartella_spool(void)
 {
@@ -18,7 +23,11 @@ static const char *cartella_spool(void)
 int OpenPrinterA(const char *nome, void **handle, void *predefinito)
 {
     Stampante *s;
+    void *coda;
     if (nome == NULL || *nome == 0 || strchr(nome, '/') != NULL) return 0;
+    coda = cupsGetNamedDest(NULL, nome, NULL);
+    if (coda == NULL) return 0;
+    cupsFreeDests(1, coda);
     s = calloc(1, sizeof(Stampante));
     strncpy(s->nome, nome, sizeof(s->nome) - 1);
     *handle = s;

@@ -80,10 +80,11 @@ namespace Taggy.Tests
                 }
                 Assert.Equal(5, disegno.Etichetta.Lista_Oggetti.Select(o => o.OID).Distinct().Count());
 
-                // A click on the checked tool unchecks it: the canvas then draws nothing.
+                // A click on the pressed tool leaves it pressed: the canvas still draws with it.
                 Aiuto.Campo<BarCheckItem>(f, "barCheckItem_QRCode").PerformClick();
+                Assert.True(Aiuto.Campo<BarCheckItem>(f, "barCheckItem_QRCode").Checked);
                 Aiuto.Trascina(disegno.Panel_Disegno, 60, 40, 70, 45);
-                Assert.Equal(5, disegno.Etichetta.Lista_Oggetti.Count);
+                Assert.Equal("QC", disegno.Etichetta.Lista_Oggetti[5].TIPO);
                 f.Close();
             }
         }

@@ -49,20 +49,24 @@ namespace Taggy.Tests
         {
             string zpl = new StampaEtichetta_Helper().GeneraZPL(Etichetta_DiOgniTipo());
             // 203 DPI: 10 mm = 79 dots, 5 mm = 39, 30 mm = 239, 20 mm wide = 159, 10 mm high = 79; pen 2 = 6 dots.
+            // The bars are as tall as the box; turned 90 on its own, as long as the box is wide.
             Assert.StartsWith("^XA", zpl);
             Assert.EndsWith("^XZ", zpl);
             Assert.Contains("^FO79,39" + Environment.NewLine + "^GB160,6,6,B,0", zpl);
             Assert.Contains("^FO79,39" + Environment.NewLine + "^GB159,79,6", zpl);
             Assert.Contains("^FO90,50" + Environment.NewLine + "^A0N,57,60" + Environment.NewLine + "^FDTTE", zpl);
             Assert.Contains("^FO79,39^GFA,", zpl);
-            Assert.Contains("^BY3,2,159" + Environment.NewLine + "^BCN,159,N" + Environment.NewLine + "^FDTBC", zpl);
+            Assert.Contains("^BY3,2,79" + Environment.NewLine + "^BCN,79,N" + Environment.NewLine + "^FDTBC", zpl);
             Assert.Contains("^BQN,2,5" + Environment.NewLine + "^FDQA,TQC", zpl);
+            Etic_Main girata = Etichetta_DiOgniTipo();
+            girata.Lista_Oggetti.Single(o => o.TIPO == "BC").Orientamento = 90;
+            Assert.Contains("^BCR,159,N", new StampaEtichetta_Helper().GeneraZPL(girata));
         }
 
         [Theory]
-        [InlineData(90, "^FO279,79", "^BCR,")]
-        [InlineData(180, "^FO559,279", "^BCI,")]
-        [InlineData(270, "^FO39,559", "^BCB,")]
+        [InlineData(90, "^FO279,79", "^BCR,79,")]
+        [InlineData(180, "^FO559,279", "^BCI,79,")]
+        [InlineData(270, "^FO39,559", "^BCB,79,")]
         public void M1_GeneraZPL_RuotaLeCoordinate(int orientamento, string origine, string barcode)
         {
             Etic_Main e = Etichetta_DiOgniTipo();
@@ -84,7 +88,7 @@ namespace Taggy.Tests
             Assert.StartsWith("^XA", zpl);
             Assert.Contains("^FO0,0^GFA,", zpl);
             // The CUPS queue reports 200 DPI: the barcode lies where the bitmap does, 10 mm = 78 dots.
-            Assert.Contains("^FO78,39" + Environment.NewLine + "^BY2,2,157" + Environment.NewLine + "^BCN,", zpl);
+            Assert.Contains("^FO78,39" + Environment.NewLine + "^BY2,2,78" + Environment.NewLine + "^BCN,78,", zpl);
             Assert.Contains("^BQN,2,5", zpl);
             Assert.EndsWith("^XZ", zpl);
             Assert.Equal(1, zpl.Split(new[] { "^GFA" }, StringSplitOptions.None).Length - 1);
@@ -101,6 +105,11 @@ namespace Taggy.Tests
             Assert.Null(err);
             // The CUPS queue reports 200 DPI: 10 mm = 78 dots.
             Assert.Contains("^FO78,39", Ultimo_Lavoro("Taggy_ZPL", prima));
+
+            // A name that is not one of this machine's printers is refused, and no job is left.
+            Assert.False(StampantiHelper.Invia_ZPL_StampanteLocale("Nessuna_Coda", "^XA^XZ"));
+            string cartella = Path.Combine(Environment.GetEnvironmentVariable("TAGGY_SPOOL") ?? "/var/spool/taggy", "Nessuna_Coda");
+            Assert.False(Directory.Exists(cartella) && Directory.GetFiles(cartella).Any(x => File.GetLastWriteTimeUtc(x) >= prima));
         }
 
         [Fact]
@@ -208,6 +217,9 @@ namespace Taggy.Tests
             Assert.DoesNotContain("segreta", File.ReadAllText(Cripto_Helper.File_Login));
             Login_Dati letto = Cripto_Helper.LeggiFile_Login(ref err);
             Assert.Equal(("mario", "segreta", "LIC-1"), (letto.Utente, letto.Password, letto.Licenza));
+            Cripto_Helper.SalvaFile_Stampanti(new List<L_STAMPANTI> { new L_STAMPANTI { NOME_INTERNO = "A", NOME_REALE = "Taggy_ZPL" }, new L_STAMPANTI { NOME_INTERNO = "B" } }, ref err);
+            Assert.Equal(new[] { ("A", "Taggy_ZPL"), ("B", null) }, Cripto_Helper.LeggiFile_Stampanti(ref err).Select(x => (x.NOME_INTERNO, x.NOME_REALE)));
+            Assert.Null(err);
 
             File.WriteAllText(Cripto_Helper.File_Login, "non criptato");
             Assert.Null(Cripto_Helper.LeggiFile_Login(ref err));
@@ -300,12 +312,17 @@ namespace Taggy.Tests
             Identificativi_Hardware hw = InfoSistema.Recupera_IdentificativiHardware();
             Assert.NotNull(hw.Mac_Addresses);
             Assert.DoesNotContain("N/A", new[] { hw.HDD_SerialNumber, hw.CPU_ID, hw.Motherboard_SerialNumber, hw.OS_InstallationId });
+            // The disk, processor and system ids that this machine has are read.
+            Assert.DoesNotContain(null, new[] { hw.HDD_SerialNumber, hw.CPU_ID, hw.OS_InstallationId });
         }
 
         [Fact]
         public void Crea_Bitmap_Etichetta_PixelDegliElementi()
         {
             Etic_Main e = new Etic_Main { Larghezza_mm = 50.8f, Altezza_mm = 25.4f };
+            // A text listed before the rectangle that frames it, and a barcode turned 90.
+            e.Lista_Oggetti.Add(new Etic_Oggetto(e) { TIPO = "TE", X1 = 5, Y1 = 4, X2 = 20, Y2 = 11, Testo = "Taggy", Font = new Font("DejaVu Sans", 10) });
+            e.Lista_Oggetti.Add(new Etic_Oggetto(e) { TIPO = "BC", X1 = 2, Y1 = 14, X2 = 10, Y2 = 24, Testo = "12", Orientamento = 90 });
             e.Lista_Oggetti.Add(new Etic_Oggetto(e) { TIPO = "RE", X1 = 2.54f, Y1 = 2.54f, X2 = 25.4f, Y2 = 12.7f, Pen_Width = 1 });
             e.Lista_Oggetti.Add(new Etic_Oggetto(e) { TIPO = "QC", X1 = 30, Y1 = 2, X2 = 45, Y2 = 20, Testo = "Taggy" });
             classe_Disegno d = new classe_Disegno(false);
@@ -313,9 +330,14 @@ namespace Taggy.Tests
             using (Bitmap con = d.Crea_Bitmap_Etichetta(e, 100, 100, true))
             {
                 Assert.Equal((200, 100), (senza.Width, senza.Height));
-                // The rectangle's border is black, its inside and the paper white.
+                // The rectangle's border is black, its inside and the paper white; the text inside keeps its pixels.
                 Assert.Equal(Color.Black.ToArgb(), senza.GetPixel(10, 30).ToArgb());
-                Assert.Equal(Color.White.ToArgb(), senza.GetPixel(50, 30).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), senza.GetPixel(90, 45).ToArgb());
+                Assert.Contains(Enumerable.Range(20, 58).SelectMany(px => Enumerable.Range(16, 27).Select(py => senza.GetPixel(px, py).ToArgb())), c => c == Color.Black.ToArgb());
+                // The turned barcode's bars run across its box: each row is one colour, and both colours are there.
+                var righe = Enumerable.Range(56, 38).Select(py => Enumerable.Range(9, 30).Select(px => con.GetPixel(px, py).ToArgb()).Distinct().ToList()).ToList();
+                Assert.All(righe, r => Assert.Single(r));
+                Assert.Equal(2, righe.Select(r => r[0]).Distinct().Count());
                 Assert.Equal(Color.White.ToArgb(), senza.GetPixel(150, 90).ToArgb());
                 // The QR code's top-left finder square is there only with barcodes.
                 int x = (int)(30 / 25.4 * 100) + 1, y = (int)(2 / 25.4 * 100) + 1;

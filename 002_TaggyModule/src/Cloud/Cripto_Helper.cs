@@ -89,7 +89,7 @@ namespace Taggy.Module.Cloud
             }
 
         }
-        private static JObject Leggi_DatiCriptati(string filePath, ref string err)
+        private static JToken Leggi_DatiCriptati(string filePath, ref string err)
         {
             err = null;
 
@@ -100,7 +100,7 @@ namespace Taggy.Module.Cloud
                 if (!File.Exists(filePath))
                     return null;
 
-                JObject token = Utility_Module.Decripta_Oggetto(File.ReadAllText(filePath), ref err);
+                JToken token = Utility_Module.Decripta_Oggetto(File.ReadAllText(filePath), ref err);
                 if (err != null)
                 {
                     return null;

@@ -353,8 +353,8 @@ namespace Taggy.Module.Utility
             int Y1p = daMMaPix(o.Y1b);
             int H = daMMaPix(o.Y2 - o.Y1);
 
-            // At 0 and 180 degrees the bar height is taken from the X span instead of the Y span.
-            if (o.Orientamento_Totale(etic) == 0 || o.Orientamento_Totale(etic) == 180)
+            // An element turned 90 or 270 takes its bar height from the X span instead of the Y span.
+            if (o.Orientamento == 90 || o.Orientamento == 270)
             {
                 H = daMMaPix(o.X2 - o.X1); 
             }

@@ -1303,15 +1303,14 @@ namespace Taggy.Module.Utility
             }
         }
 
-        public static JObject Decripta_Oggetto(string dati_Criptati, ref string err)
+        public static JToken Decripta_Oggetto(string dati_Criptati, ref string err)
         {
             err = null;
             try
             {
                 byte[] decriptati = ProtectedData.Unprotect(Convert.FromBase64String(dati_Criptati), entropy, DataProtectionScope.LocalMachine);
-                // The cast throws when the JSON root is not an object, for example an array; the
-                // error is reported through err and null is returned.
-                return (JObject)JsonConvert.DeserializeObject(Encoding.UTF8.GetString(decriptati));
+                // A JToken holds an object (the sign-in file) or an array (the printer file).
+                return (JToken)JsonConvert.DeserializeObject(Encoding.UTF8.GetString(decriptati));
             }
             catch (Exception EX)
             {

@@ -394,8 +394,13 @@ namespace Taggy.Module.Utility
                 switch (o.TIPO)
                 {
                     case "RE":
-                        g.FillRectangle(Brushes.Black, px);
-                        g.FillRectangle(Brushes.White, RectangleF.Inflate(px, -penna, -penna));
+                        // The border alone, as thick as the pen, as ^GB prints it: what lies inside or under it stays.
+                        using (GraphicsPath bordo = new GraphicsPath())
+                        {
+                            bordo.AddRectangle(px);
+                            bordo.AddRectangle(RectangleF.Inflate(px, -penna, -penna));
+                            g.FillPath(Brushes.Black, bordo);
+                        }
                         break;
                     case "LI":
                     case "LS":
@@ -462,23 +467,32 @@ namespace Taggy.Module.Utility
         }
 
         /// <summary>
-        /// CODE_128, as ^BC prints it, with the narrowest bar of ^BY (BarCode_LargBarraPiuStretta dots at 203 DPI).
+        /// CODE_128, as ^BC prints it, with the narrowest bar of ^BY (BarCode_LargBarraPiuStretta dots at 203 DPI),
+        /// turned by the element's own Orientamento inside its box: turned 90 or 270 the bars are as long as the box is wide.
         /// </summary>
         private static void Disegna_BarCode(Graphics g, Etic_Oggetto o, RectangleF px, float sx)
         {
-            if (string.IsNullOrEmpty(o.Testo) || px.Height < 1) return;
+            int altezza = (int)(o.Orientamento == 90 || o.Orientamento == 270 ? px.Width : px.Height);
+            if (string.IsNullOrEmpty(o.Testo) || altezza < 1) return;
             var writer = new BarcodeWriter
             {
                 Format = BarcodeFormat.CODE_128,
-                Options = new EncodingOptions { Height = (int)px.Height, Width = 1, Margin = 0, PureBarcode = true },
+                Options = new EncodingOptions { Height = altezza, Width = 1, Margin = 0, PureBarcode = true },
             };
+            int modulo = Math.Max(1, (int)Math.Round(o.BarCode_LargBarraPiuStretta * mmPerInch / 203f * sx));
             using (Bitmap codice = writer.Write(o.Testo))
+            using (Bitmap barre = new Bitmap(codice.Width * modulo, altezza))
             {
-                int modulo = Math.Max(1, (int)Math.Round(o.BarCode_LargBarraPiuStretta * mmPerInch / 203f * sx));
+                using (Graphics gb = Graphics.FromImage(barre))
+                {
+                    gb.InterpolationMode = InterpolationMode.NearestNeighbor;
+                    gb.PixelOffsetMode = PixelOffsetMode.Half;
+                    gb.DrawImage(codice, 0, 0, barre.Width, altezza);
+                }
+                barre.RotateFlip(o.Orientamento == 90 ? RotateFlipType.Rotate90FlipNone : o.Orientamento == 180 ? RotateFlipType.Rotate180FlipNone
+                               : o.Orientamento == 270 ? RotateFlipType.Rotate270FlipNone : RotateFlipType.RotateNoneFlipNone);
                 g.InterpolationMode = InterpolationMode.NearestNeighbor;
-                g.PixelOffsetMode = PixelOffsetMode.Half;
-                g.DrawImage(codice, px.X, px.Y, codice.Width * modulo, px.Height);
-                g.PixelOffsetMode = PixelOffsetMode.Default;
+                g.DrawImage(barre, px.X, px.Y, barre.Width, barre.Height);
             }
         }
 
