@@ -42,7 +42,7 @@ namespace System.Management
                 {
                     oggetti.Add(new ManagementObject(new Dictionary<string, object>
                     {
-                        { "Name", nome }, { "PortName", Voce_Coda(nome, "DeviceURI") }, { "Shared", Voce_Coda(nome, "Shared") == "Yes" }, { "Network", false },
+                        { "Name", nome }, { "PortName", Voce_Coda(nome, "device-uri") }, { "Shared", Voce_Coda(nome, "printer-is-shared") == "true" }, { "Network", false },
                         { "Local", true }, { "ShareName", null }, { "ServerName", null },
                     }));
                 }
@@ -94,15 +94,10 @@ namespace System.Management
             }
         }
 
-        /// <summary>A line of the queue's entry in CUPS's printers.conf, such as DeviceURI or Shared.</summary>
+        /// <summary>One of the queue's options as CUPS answers them (`lpoptions -p`), such as device-uri or printer-is-shared.</summary>
         private static string Voce_Coda(string stampante, string chiave)
         {
-            const string conf = "/etc/cups/printers.conf";
-            if (!File.Exists(conf)) return null;
-            string[] righe = File.ReadAllLines(conf);
-            int i = Array.FindIndex(righe, r => r.Trim() == "<Printer " + stampante + ">" || r.Trim() == "<DefaultPrinter " + stampante + ">");
-            return i < 0 ? null : righe.Skip(i).TakeWhile(r => r.Trim() != "</Printer>" && r.Trim() != "</DefaultPrinter>")
-                                     .FirstOrDefault(r => r.StartsWith(chiave + " "))?.Substring(chiave.Length + 1);
+            return (Esegui("lpoptions", "-p " + stampante) ?? "").Split(' ').FirstOrDefault(v => v.StartsWith(chiave + "="))?.Substring(chiave.Length + 1);
         }
 
         public void Dispose() { }
