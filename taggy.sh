@@ -48,7 +48,7 @@ avvia_servizi() {
   fi
 
   # CUPS with a raw queue for the labels.
-  # (a socket or lock file may be left from a scheduler or display that is no longer running)
+  # (a socket or lock file may be left from a scheduler or display that is no longer running, or not yet reaped)
   if ! lpstat -r 2>/dev/null | grep -q 'is running'; then
     rm -f /run/cups/cups.sock
     cupsd
@@ -65,7 +65,7 @@ avvia_servizi() {
   # A display.
   if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:99
-    kill -0 $(cat /tmp/.X99-lock 2>/dev/null) 2>/dev/null || { rm -f /tmp/.X99-lock /tmp/.X11-unix/X99; nohup Xvfb :99 -screen 0 1600x1000x24 >/tmp/taggy_xvfb.log 2>&1 & sleep 1; }
+    ps -o stat= -p $(cat /tmp/.X99-lock 2>/dev/null) 2>/dev/null | grep -qv Z || { rm -f /tmp/.X99-lock /tmp/.X11-unix/X99; nohup Xvfb :99 -screen 0 1600x1000x24 >/tmp/taggy_xvfb.log 2>&1 & sleep 1; }
   fi
 }
 
