@@ -34,7 +34,7 @@ avvia_servizi() {
   mkdir -p /usr/share/Taggy/Taggy_Comune /usr/share/Taggy/PosizioniFinestre/Taggy_Designer "$TAGGY_SPOOL" "$TAGGY_SERVIZI"
   chmod -R a+rwX /usr/share/Taggy "$TAGGY_SPOOL"
 
-  # Firebird, with the SYSDBA password of Utility_Module.Connetti_XPO.
+  # Firebird, with the SYSDBA password that Utility_Module.Connetti_XPO connects with (Taggy.Module's default setting).
   if ! porta_aperta 3050; then
     mkdir -p /run/firebird3.0 && chown firebird:firebird /run/firebird3.0
     su -s /bin/sh firebird -c "/usr/sbin/fbguard -daemon -forever"

@@ -36,6 +36,7 @@ public partial class Form_Principale : DevExpress.XtraBars.Ribbon.RibbonForm
 		{
 			MessageBox.Show(Errore);
 			Close();
+			return;
 		}
 
 		// ----------
@@ -57,6 +58,7 @@ public partial class Form_Principale : DevExpress.XtraBars.Ribbon.RibbonForm
 			{
 				MessageBox.Show(Errore);
 				Close();
+				return;
 			}
 		}
 

@@ -11,18 +11,20 @@ using System.Linq;
 
 namespace System.Management
 {
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         private readonly Dictionary<string, object> valori;
         public ManagementObject(Dictionary<string, object> valori) { this.valori = valori; }
         public object this[string nome] { get { return valori.TryGetValue(nome, out object v) ? v : null; } }
+        public void Dispose() { }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> oggetti;
         public ManagementObjectCollection(List<ManagementObject> oggetti) { this.oggetti = oggetti; }
         public IEnumerator GetEnumerator() { return oggetti.GetEnumerator(); }
+        public void Dispose() { }
     }
 
     public class ManagementObjectSearcher : IDisposable

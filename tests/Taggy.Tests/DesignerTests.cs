@@ -58,6 +58,27 @@ namespace Taggy.Tests
                 Assert.True(Aiuto.Campo<BarCheckItem>(f, "barCheckItem_Seleziona").Checked);
                 f.Close();
             }
+
+            // A database that cannot be reached: its message, then the window closes without a canvas.
+            string cartella = Globale_Module.Cartella_Comune;
+            Globale_Module.Cartella_Comune = "/nessuna_cartella";
+            try
+            {
+                using (Form_Principale f = new Form_Principale())
+                {
+                    Aiuto.Chiudi_MessageBox();
+                    f.Show();
+                    Application.DoEvents();
+                    Assert.False(f.Visible);
+                    Assert.Null(Aiuto.Campo<classe_Disegno>(f, "Disegno"));
+                }
+            }
+            finally
+            {
+                Globale_Module.Cartella_Comune = cartella;
+                string err = null;
+                Utility_Module.Connetti_XPO(ref err);
+            }
         }
 
         [Fact]

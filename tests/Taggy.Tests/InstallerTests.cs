@@ -43,7 +43,7 @@ namespace Taggy.Tests
         public void I1_I2_I3_Procedura_RegoleInstallazioneEDisinstallazione()
         {
             Crea_Utente_Servizio();
-            string cartella = Path.Combine(Path.GetTempPath(), "taggy_installato_" + Guid.NewGuid().ToString("N"));
+            string cartella = Path.Combine(Path.GetTempPath(), "taggy installato_" + Guid.NewGuid().ToString("N"));
             string menu = Path.Combine(Path.GetTempPath(), "taggy_menu_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(menu);
             Environment.CurrentDirectory = menu;
@@ -118,6 +118,9 @@ namespace Taggy.Tests
             {
                 Assert.Equal(ServiceControllerStatus.Running, sc.Status);
             }
+            // The folder has a space: the service's image path is registered within quotes.
+            Assert.Equal("\"" + Path.Combine(cartella, "Taggy.Servizio", "Taggy.Servizio.exe") + "\"",
+                         File.ReadAllLines(Path.Combine(ServiceController.Cartella_Servizi, "Taggy.Servizio"))[0]);
 
             Assert.Null(_06_Installazione_Step.Disinstalla());
             Assert.False(Directory.Exists(cartella));

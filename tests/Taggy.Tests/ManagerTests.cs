@@ -39,6 +39,15 @@ namespace Taggy.Tests
                 Aiuto.Clic(f, "simpleButton_Annulla");
                 Assert.Equal(new[] { "Vecchia", null }, Globale_Module.Stampanti.Select(s => s.NOME_REALE));
             }
+            // Closed with the window's close box, the edits are undone too.
+            using (Form_Stampanti f = new Form_Stampanti())
+            {
+                f.Show();
+                Application.DoEvents();
+                Aiuto.Campo<GridControl>(f, "gridControl_Stampanti").Rows[0].Cells[1].Value = "Taggy_ZPL";
+                f.Close();
+                Assert.Equal("Vecchia", Globale_Module.Stampanti[0].NOME_REALE);
+            }
         }
 
         [Fact]

@@ -4,6 +4,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Reflection;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
@@ -41,7 +43,7 @@ namespace Taggy.Tests
             string cartella = Path.Combine(Environment.GetEnvironmentVariable("TAGGY_SPOOL") ?? "/var/spool/taggy", stampante);
             FileInfo file = new DirectoryInfo(cartella).GetFiles().Where(f => f.LastWriteTimeUtc >= dopo).OrderBy(f => f.LastWriteTimeUtc).LastOrDefault();
             Assert.NotNull(file);
-            return File.ReadAllText(file.FullName);
+            return File.ReadAllText(file.FullName, Encoding.GetEncoding(850));
         }
 
         [Fact]
@@ -100,11 +102,14 @@ namespace Taggy.Tests
             DateTime prima = DateTime.UtcNow.AddSeconds(-1);
             string err = null;
             Etic_Main e = Etichetta_DiOgniTipo();
-            e.Lista_Oggetti.RemoveAll(o => o.TIPO != "RE");
+            e.Lista_Oggetti.RemoveAll(o => o.TIPO != "RE" && o.TIPO != "TE");
+            e.Lista_Oggetti.Single(o => o.TIPO == "TE").Testo = "Caffè";
             new StampaEtichetta_Helper().Stampa_Etichetta_ZPL_Puro(e, "Taggy_ZPL", ref err);
             Assert.Null(err);
-            // The CUPS queue reports 200 DPI: 10 mm = 78 dots.
-            Assert.Contains("^FO78,39", Ultimo_Lavoro("Taggy_ZPL", prima));
+            // The CUPS queue reports 200 DPI: 10 mm = 78 dots. Accented text goes in the printer's code page 850.
+            string zpl = Ultimo_Lavoro("Taggy_ZPL", prima);
+            Assert.Contains("^FO78,39", zpl);
+            Assert.Contains("^FDCaffè", zpl);
 
             // A name that is not one of this machine's printers is refused, and no job is left.
             Assert.False(StampantiHelper.Invia_ZPL_StampanteLocale("Nessuna_Coda", "^XA^XZ"));
@@ -135,11 +140,11 @@ namespace Taggy.Tests
             Task<string> ricevuto = Task.Run(() =>
             {
                 using (TcpClient c = ascolto.AcceptTcpClient())
-                using (StreamReader r = new StreamReader(c.GetStream(), Encoding.ASCII))
+                using (StreamReader r = new StreamReader(c.GetStream(), Encoding.GetEncoding(850)))
                     return r.ReadToEnd();
             });
-            StampantiHelper.Invia_ZPL_StampanteRete("^XA^FDciao^FS^XZ", "127.0.0.1", porta);
-            Assert.Equal("^XA^FDciao^FS^XZ", await ricevuto);
+            StampantiHelper.Invia_ZPL_StampanteRete("^XA^FDcaffè^FS^XZ", "127.0.0.1", porta);
+            Assert.Equal("^XA^FDcaffè^FS^XZ", await ricevuto);
             ascolto.Stop();
         }
 
@@ -167,6 +172,27 @@ namespace Taggy.Tests
             Assert.Contains("Accesso negato", await Cloud_Helper.Controlla(true));
             Assert.False(File.Exists(Cripto_Helper.File_Login));
             Assert.Null(Cripto_Helper.LeggiFile_Stampanti(ref err));
+
+            // An answer with an empty body, as from a server error, is a login error.
+            FieldInfo campo = typeof(Cloud_Helper).GetField("_client", BindingFlags.NonPublic | BindingFlags.Static);
+            object client = campo.GetValue(null);
+            campo.SetValue(null, new HttpClient(new Risposta_Vuota()) { BaseAddress = new Uri("http://127.0.0.1/") });
+            try
+            {
+                Assert.Equal("Nessuna risposta dal servizio", (await Cloud_Helper.FaiTutto_Cloud(new Login_Dati { Utente = "mario" }, false)).Errore_Login);
+            }
+            finally
+            {
+                campo.SetValue(null, client);
+            }
+        }
+
+        private class Risposta_Vuota : HttpMessageHandler
+        {
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage richiesta, System.Threading.CancellationToken annulla)
+            {
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent("") });
+            }
         }
 
         [Fact]

@@ -251,11 +251,9 @@ namespace Taggy.Module.BO
                 {
                     // Throws on a string that is not valid Base64, and there is no catch around
                     // this getter.
+                    // The stream stays open with the image, as GDI+ may still need it for lazy decoding.
                     byte[] bytes = Convert.FromBase64String(Immagine_Base64);
-                    using (var ms = new MemoryStream(bytes))
-                    {
-                        fImmagine = Image.FromStream(ms);
-                    }
+                    fImmagine = Image.FromStream(new MemoryStream(bytes));
                 }
                 return fImmagine;
             }
@@ -298,8 +296,10 @@ namespace Taggy.Module.BO
                 }
                 catch (Exception ex)
                 {
-                    // Gestisci eccezioni quando l'immagine non può essere caricata
+                    // Gestisci eccezioni quando l'immagine non può essere caricata: nessuna immagine,
+                    // neanche quella salvata prima
                     fImmagine = null;
+                    Immagine_Base64 = null;
                 }
 
             }

@@ -105,6 +105,8 @@ namespace Taggy.Module.Cloud
                             Globale_Module.Stampanti.Add(new_stampante);
                         }
                     }
+                    // A printer that was skipped leaves the printers not all fine.
+                    if (!string.IsNullOrEmpty(response_Post.Errore_Stampanti)) return response_Post.Errore_Stampanti;
 
                 }
 
@@ -159,8 +161,8 @@ namespace Taggy.Module.Cloud
                 var response = await _client.PostAsync("/api/Taggy/LeggiTutto", content);
                 var responseString = await response.Content.ReadAsStringAsync();
                 // The body is read whatever the HTTP status; an error response is expected to
-                // carry its message in the error fields.
-                res = JsonConvert.DeserializeObject<TaggyTutto_Response>(responseString);
+                // carry its message in the error fields, and an empty one is a login error.
+                res = JsonConvert.DeserializeObject<TaggyTutto_Response>(responseString) ?? new TaggyTutto_Response { Errore_Login = "Nessuna risposta dal servizio" };
 
 
                 //SE LA PASSWORD E' SCADUTA DEVE ESSERE CAMBIATA

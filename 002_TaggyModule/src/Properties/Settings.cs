@@ -10,5 +10,21 @@ namespace Taggy.Module.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("SYSDBA")]
+        public string Utente_Database {
+            get {
+                return ((string)(this["Utente_Database"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("masterkey")]
+        public string Password_Database {
+            get {
+                return ((string)(this["Password_Database"]));
+            }
+        }
     }
 }

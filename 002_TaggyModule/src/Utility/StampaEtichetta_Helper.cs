@@ -160,6 +160,7 @@ namespace Taggy.Module.Utility
                 // Rotates the bitmap in place to match the label orientation before encoding it at
                 // origin 0,0.
                 string immag = Crea_Immagine(bmpEticDaStampare, disegno.Etichetta.Orientamento);
+                bmpEticDaStampare.Dispose();
                 text = text + immag + Environment.NewLine;
 
                 if (conOggettiNonTestuali)

@@ -51,8 +51,9 @@ namespace Taggy.Module.Utility
             var elenco = new List<InfoStampante>();
 
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_Printer"))
+            using (ManagementObjectCollection stampanti = searcher.Get())
             {
-                foreach (ManagementObject printer in searcher.Get())
+                foreach (ManagementObject printer in stampanti)
                 {
                     var info = new InfoStampante
                     {
@@ -72,6 +73,7 @@ namespace Taggy.Module.Utility
                         info.PercorsoCompleto = info.Nome;
 
                     elenco.Add(info);
+                    printer.Dispose();
                 }
             }
 
@@ -99,8 +101,8 @@ namespace Taggy.Module.Utility
             bool success = StartDocPrinter(hPrinter, 1, ref docInfo);
             success = success && StartPagePrinter(hPrinter);
 
-            // ASCII encoding turns any non-ASCII character in label text into a question mark.
-            byte[] bytes = Encoding.ASCII.GetBytes(zpl);
+            // Code page 850, the printer's own character set for ZPL text, so accented letters print.
+            byte[] bytes = Encoding.GetEncoding(850).GetBytes(zpl);
             IntPtr pBytes = Marshal.AllocCoTaskMem(bytes.Length);
             Marshal.Copy(bytes, 0, pBytes, bytes.Length);
 
@@ -131,7 +133,7 @@ namespace Taggy.Module.Utility
             using (TcpClient client = new TcpClient(ipStampante, porta))
             using (NetworkStream stream = client.GetStream())
             {
-                byte[] data = Encoding.ASCII.GetBytes(zpl);
+                byte[] data = Encoding.GetEncoding(850).GetBytes(zpl);
                 stream.Write(data, 0, data.Length);
             }
         }

@@ -62,8 +62,9 @@ namespace Taggy.Module.Utility
                 string database = System.IO.Path.Combine(cartella, nomeFileDaTrovare);
 
                 // Connects to a Firebird server on this machine. The database file sits in the
-                // shared program folder, and the schema is created if missing.
-                string Con_Xpo = "XpoProvider=Firebird;Server=localhost;User=SYSDBA;Password=masterkey;Database=" + database + ";ServerType=0;Charset=ISO8859_1";
+                // shared program folder, and the schema is created if missing. The account comes from
+                // the settings (applicationSettings in the program's .config).
+                string Con_Xpo = "XpoProvider=Firebird;Server=localhost;User=" + Settings.Default.Utente_Database + ";Password=" + Settings.Default.Password_Database + ";Database=" + database + ";ServerType=0;Charset=ISO8859_1";
                 // Clearing the default session means code that does not name a data layer falls
                 // back to the thread-safe layer set below.
                 XpoDefault.Session = null;
@@ -393,12 +394,9 @@ namespace Taggy.Module.Utility
                 if (dialogo.ShowDialog() == DialogResult.OK)
                 {
                     // The file is read fully into memory first so it is not kept locked. The
-                    // stream is disposed right after FromStream, while GDI+ may still need it for
-                    // lazy decoding, so the returned image can fail when drawn later.
-                    using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(dialogo.FileName)))
-                    {
-                        immagine = Image.FromStream(stream);
-                    }
+                    // stream stays open with the image, as GDI+ may still need it for lazy decoding.
+                    MemoryStream stream = new MemoryStream(File.ReadAllBytes(dialogo.FileName));
+                    immagine = Image.FromStream(stream);
                 }
             }
             catch (Exception EX)

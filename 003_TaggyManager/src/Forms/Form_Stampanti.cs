@@ -138,13 +138,28 @@ namespace Taggy.Manager.Forms
         /// </summary>
         private async void simpleButton_OK_Click(object sender, EventArgs e)
         {
+            // The buttons wait for the cloud's answer, so the list is neither restored nor sent twice meanwhile.
+            simpleButton_OK.Enabled = simpleButton_Annulla.Enabled = false;
             String errore = await Cloud_Helper.AggiornaStampanti_SulCloud(Globale_Module.Stampanti);
+            simpleButton_OK.Enabled = simpleButton_Annulla.Enabled = true;
             if (!String.IsNullOrEmpty(errore))
             {
                 MessageBox.Show(errore);
                 return;
             }
+            this.DialogResult = DialogResult.OK;
             this.Close();
+        }
+
+        /// <summary>
+        /// Closed in any way other than a saved OK (Annulla, the close box), the edits are undone; while
+        /// the cloud save runs, the dialog stays open.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (!simpleButton_OK.Enabled) e.Cancel = true;
+            else if (this.DialogResult != DialogResult.OK) Ripristina_MemoStampanti();
+            base.OnFormClosing(e);
         }
 
         protected override void Dispose(bool disposing)

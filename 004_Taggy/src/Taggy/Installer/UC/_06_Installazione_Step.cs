@@ -222,18 +222,18 @@ namespace Taggy.Installer.UC
         private void AssociaEstensione(string estensione, string progId, string descrizione, string exePath, string icona)
         {
             // Associa estensione
-            Microsoft.Win32.RegistryKey extKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(estensione);
+            using Microsoft.Win32.RegistryKey extKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(estensione);
             extKey.SetValue("", progId);
             extKey.Close();
 
             // Registra ProgID per estensione
-            Microsoft.Win32.RegistryKey progKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(progId);
+            using Microsoft.Win32.RegistryKey progKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(progId);
             progKey.SetValue("", descrizione);
             // The ",0" suffix selects the first icon resource in the executable.
-            progKey.CreateSubKey("DefaultIcon").SetValue("", "\"" + icona + "\",0");
+            using (Microsoft.Win32.RegistryKey iconaKey = progKey.CreateSubKey("DefaultIcon")) iconaKey.SetValue("", "\"" + icona + "\",0");
             // "%1" is quoted so document paths that contain spaces reach the program as one
             // argument.
-            progKey.CreateSubKey(@"shell\open\command").SetValue("", "\"" + exePath + "\" \"%1\"");
+            using (Microsoft.Win32.RegistryKey comandoKey = progKey.CreateSubKey(@"shell\open\command")) comandoKey.SetValue("", "\"" + exePath + "\" \"%1\"");
             progKey.Close();
         }
 
@@ -427,8 +427,9 @@ namespace Taggy.Installer.UC
 
 
             // sc requires a space after each "name=" token, so "binPath= " and "start= " must keep
-            // that exact form.
-            string arguments = $"create {serviceName} binPath= \"{EscapeArg(exePath)}\" start= auto";
+            // that exact form. The path reaches sc within quotes of its own, so the service's image
+            // path stays one file even with spaces in it.
+            string arguments = $"create {serviceName} binPath= \"{EscapeArg("\"" + exePath + "\"")}\" start= auto";
 
             // Without a password, obj= is left out and sc uses its default account.
             if (!String.IsNullOrWhiteSpace(username) && !String.IsNullOrWhiteSpace(password))
