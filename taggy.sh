@@ -79,11 +79,11 @@ compila() {
 
   # The package layout that the installer copies from.
   rm -rf "$PACCHETTO" && mkdir -p "$PACCHETTO/Taggy.Servizio"
-  for p in 001_TaggyDesignerForms:Taggy.Designer 003_TaggyManager:Taggy.Manager 004_Taggy:Taggy.Installer; do
-    cp -r "${p%%:*}/bin/Release/net48" "$PACCHETTO/${p##*:}"
-    cp build/native/*.so "$PACCHETTO/${p##*:}/"
+  for p in Taggy.Designer Taggy.Manager Taggy.Installer; do
+    cp -r "$p/bin/Release/net48" "$PACCHETTO/$p"
+    cp build/native/*.so "$PACCHETTO/$p/"
   done
-  cp 004_Taggy/pacchetto/taggy.ico stubs/firebird/Firebird-4.0.5.3140-0-x64.exe "$PACCHETTO/"
+  cp Taggy.Installer/pacchetto/taggy.ico stubs/firebird/Firebird-4.0.5.3140-0-x64.exe "$PACCHETTO/"
 
   # The tests run from a folder of the layout, as the installer does, with xunit's console runner.
   cp -r tests/Taggy.Tests/bin/Release/net48 "$PACCHETTO/Taggy.Test"
