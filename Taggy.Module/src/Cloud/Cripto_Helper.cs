@@ -8,7 +8,6 @@ using Taggy.Module.Utility;
 
 namespace Taggy.Module.Cloud
 {
-    // Cripto_Helper.cs
     public static class Cripto_Helper
     {
         /// <summary>

@@ -51,14 +51,14 @@ namespace Taggy.Module.Forms
             // just leaves the fields empty.
             if (errore != null)
             {
-                _ = MessageBox.Show(errore);
+                MessageBox.Show(errore);
                 return false;
             }
 
             this.textEdit_Utente.Text = login?.Utente;
             this.textEdit_Password.Text = login?.Password;
             this.textEdit_Licenza.Text = login?.Licenza;
-            _ = ShowDialog();
+            ShowDialog();
 
             return OK;
         }
@@ -77,7 +77,7 @@ namespace Taggy.Module.Forms
             // correct the fields and retry.
             if (!string.IsNullOrWhiteSpace(esito.Errore_Tutti))
             {
-                _ = MessageBox.Show(esito.Errore_Tutti);
+                MessageBox.Show(esito.Errore_Tutti);
                 return;
             }
 
@@ -89,7 +89,7 @@ namespace Taggy.Module.Forms
 
         private void Form_Login_Shown(object sender, EventArgs e)
         {
-            _ = this.ActiveControl = textEdit_Utente;
+            this.ActiveControl = textEdit_Utente;
         }
 
         private void labelControl7_MouseClick(object sender, MouseEventArgs e)
