@@ -284,9 +284,9 @@ public partial class Form_Principale : DevExpress.XtraBars.Ribbon.RibbonForm
 		// does not parse as a float, are rejected and keep the editor open with the error shown.
 		if (pg.FocusedRow.Properties.FieldName == "BarCode_LargBarraPiuStretta")
 		{
-			if (float.TryParse(e.Value?.ToString(), out float no))
+			if (float.TryParse(e.Value?.ToString(), out float valore))
 			{
-				if (no < 3)
+				if (valore < 3)
 				{
 					e.Valid = false;
 					e.ErrorText = "Minimo 3";

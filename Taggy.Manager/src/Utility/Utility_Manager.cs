@@ -94,8 +94,7 @@ namespace Taggy.Manager.Utility
             err = null;
             try
             {
-                Progetto_class prog = new Progetto_class();
-                return prog;
+                return new Progetto_class();
             }
             catch (Exception ex)
             {

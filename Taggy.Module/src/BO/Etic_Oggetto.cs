@@ -119,7 +119,7 @@ namespace Taggy.Module.BO
         {
             get
             {
-                return ((X1a == null) ? X1 : X1a ?? default);
+                return X1a ?? X1;
             }
         }
 
@@ -128,7 +128,7 @@ namespace Taggy.Module.BO
         {
             get
             {
-                return ((Y1a == null) ? Y1 : Y1a ?? default);
+                return Y1a ?? Y1;
             }
         }
 
@@ -137,7 +137,7 @@ namespace Taggy.Module.BO
         {
             get
             {
-                return ((X2a == null) ? X2 : X2a ?? default);
+                return X2a ?? X2;
             }
         }
 
@@ -146,7 +146,7 @@ namespace Taggy.Module.BO
         {
             get
             {
-                return ((Y2a == null) ? Y2 : Y2a ?? default);
+                return Y2a ?? Y2;
             }
         }
 
@@ -279,16 +279,13 @@ namespace Taggy.Module.BO
                         using (var ms = new MemoryStream())
                         {
                             // Salva l'immagine in formato PNG (o un altro formato se preferisci)
-                            Byte[] buf;
                             // Drawing through a new Bitmap lets the image be saved as PNG whatever
                             // its source format.
                             using (Bitmap bmp = new Bitmap(fImmagine))
                             {
                                 bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                             }
-                            buf = ms.ToArray();
-
-                            Immagine_Base64 = Convert.ToBase64String(buf);
+                            Immagine_Base64 = Convert.ToBase64String(ms.ToArray());
                         }
                     }
 

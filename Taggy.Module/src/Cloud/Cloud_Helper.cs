@@ -12,7 +12,6 @@ using static Taggy.Module.BO.L_STAMPANTI;
 
 namespace Taggy.Module.Cloud
 {
-    // Cloud_Helper.cs
     public static class Cloud_Helper
     {
         /// <summary>
@@ -287,8 +286,8 @@ namespace Taggy.Module.Cloud
                     Elenco_Stampanti = listaStampanti
                 };
 
-                var content2 = new StringContent(JsonConvert.SerializeObject(request), System.Text.Encoding.UTF8, "application/json");
-                var response = await _client.PostAsync("/api/Taggy/aggiornaStampanti", content2);
+                var content = new StringContent(JsonConvert.SerializeObject(request), System.Text.Encoding.UTF8, "application/json");
+                var response = await _client.PostAsync("/api/Taggy/aggiornaStampanti", content);
                 var responseString = await response.Content.ReadAsStringAsync();
                 var result = JsonConvert.DeserializeObject<Response_Generico>(responseString);
                 if (!response.IsSuccessStatusCode) return result.Errore;

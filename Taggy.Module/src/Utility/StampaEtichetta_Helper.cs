@@ -155,8 +155,7 @@ namespace Taggy.Module.Utility
 
                 Bitmap bmpEticDaStampare = disegno.Crea_Bitmap_Etichetta(disegno.Etichetta, DPI, DPI, !conOggettiNonTestuali);
 
-                string text = null;
-                text = text + "^XA" + Environment.NewLine; // Start XA
+                string text = "^XA" + Environment.NewLine; // Start XA
                 // Rotates the bitmap in place to match the label orientation before encoding it at
                 // origin 0,0.
                 string immag = Crea_Immagine(bmpEticDaStampare, disegno.Etichetta.Orientamento);
@@ -172,10 +171,10 @@ namespace Taggy.Module.Utility
                         // Rotated coordinates must be computed before conversion, which reads the
                         // derived X1b and Y1b positions.
                         RuotaCoordinate_SeServe(ogg, disegno.Etichetta);
-                        string a = ConvertiOggetto(ogg, disegno.Etichetta);
-                        if (!string.IsNullOrEmpty(a))
+                        string zplOggetto = ConvertiOggetto(ogg, disegno.Etichetta);
+                        if (!string.IsNullOrEmpty(zplOggetto))
                         {
-                            text = text + a + Environment.NewLine + Environment.NewLine;
+                            text = text + zplOggetto + Environment.NewLine + Environment.NewLine;
                         }
                     }
                 }
@@ -213,8 +212,7 @@ namespace Taggy.Module.Utility
         public string GeneraZPL(Etic_Main etic)
         {
 
-            string text = null;
-            text = text + "^XA" + Environment.NewLine; // Start XA
+            string text = "^XA" + Environment.NewLine; // Start XA
             // Must run before the loop because every converter reads positions derived from the
             // rotated coordinates.
             RuotaCoordinate_SeServe(etic);
@@ -222,10 +220,10 @@ namespace Taggy.Module.Utility
             // Aggiunge ogni oggetto in base al tipo
             foreach (Etic_Oggetto ogg in etic.Lista_Oggetti)
             {
-                string a = ConvertiOggetto(ogg, etic);
-                if (!string.IsNullOrEmpty(a))
+                string zplOggetto = ConvertiOggetto(ogg, etic);
+                if (!string.IsNullOrEmpty(zplOggetto))
                 {
-                    text = text + a + Environment.NewLine + Environment.NewLine;
+                    text = text + zplOggetto + Environment.NewLine + Environment.NewLine;
                 }
             }
             text += "^XZ"; // End
@@ -329,20 +327,20 @@ namespace Taggy.Module.Utility
         private string Crea_Testo(Etic_Oggetto o, Etic_Main etic)
         {
             // Height in dots comes from the unrotated design coordinates Y2 - Y1.
-            int prezzoFinale_H = daMMaPix(o.Y2 - o.Y1);
-            int margine = (int)(prezzoFinale_H * margini_Perc);
+            int altezzaTesto = daMMaPix(o.Y2 - o.Y1);
+            int margine = (int)(altezzaTesto * margini_Perc);
             // Character width is a percentage of the box height, e.g. 100 dots, 50 percent gives
             // 100 / 100 * 50 * 0.95 = 47 dots.
-            int fontHeight = (int)((prezzoFinale_H / 100f) * o.Larghezza_Carattere_PercentAlt * adattaLarg_FontArial);
+            int larghezzaCarattere = (int)((altezzaTesto / 100f) * o.Larghezza_Carattere_PercentAlt * adattaLarg_FontArial);
 
             int X1p = daMMaPix(o.X1b) + margine;
             int Y1p = daMMaPix(o.Y1b) + margine;
             // Font height shrinks by both margins, e.g. 100 dots with a 15-dot margin leaves 70.
-            prezzoFinale_H -= margine * 2;
+            altezzaTesto -= margine * 2;
 
             string ret = "^FO" + X1p + "," + Y1p + Environment.NewLine;
             string fontFamily = "0";
-            ret += "^A" + fontFamily + etic.Orientamento_ZPL + "," + prezzoFinale_H + "," + fontHeight + Environment.NewLine;
+            ret += "^A" + fontFamily + etic.Orientamento_ZPL + "," + altezzaTesto + "," + larghezzaCarattere + Environment.NewLine;
             ret += "^FD" + o.Testo + Environment.NewLine;
             ret += "^FS";
             return ret;
@@ -362,7 +360,7 @@ namespace Taggy.Module.Utility
             string ret = "^FO" + X1p + "," + Y1p + Environment.NewLine;
             // Narrow bar width is given at 203 DPI and scaled to the printer, e.g. 2 at 300 DPI
             // gives 2 * 300 / 203 = 2 dots after truncation.
-            int Larg1Barra = (int)(((float)o.BarCode_LargBarraPiuStretta * DPI) / 203);
+            int Larg1Barra = (int)(o.BarCode_LargBarraPiuStretta * DPI / 203);
             ret += "^BY" + Larg1Barra + ",2," + H + Environment.NewLine;//width 2 ok semrpe
             ret += "^BC" + o.Orientamento_Totale_ZPL(etic) + "," + H + ",N" + Environment.NewLine;
             ret += "^FD" + o.Testo + Environment.NewLine;

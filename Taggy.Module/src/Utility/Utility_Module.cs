@@ -671,10 +671,10 @@ namespace Taggy.Module.Utility
 
         #region POSIZIONI FINESTRE
 
-        public static void Carica_ImpostazioniFinestra(string nomeProgramma, Form form1, bool Carica_Posizione = true, bool Carica_Dimensioni = true, bool Carica_Dimensioni_Pannelli = false)
+        public static void Carica_ImpostazioniFinestra(string nomeProgramma, Form form, bool Carica_Posizione = true, bool Carica_Dimensioni = true, bool Carica_Dimensioni_Pannelli = false)
         {
             int margine = 60;
-            string fileImpostazioni = Path.Combine(TrovaOCrea_CartellaProgramma(Path.Combine(SottoCartella_PosizioniFinestre, nomeProgramma)), form1.Name + ".xml");
+            string fileImpostazioni = Path.Combine(TrovaOCrea_CartellaProgramma(Path.Combine(SottoCartella_PosizioniFinestre, nomeProgramma)), form.Name + ".xml");
             if (!File.Exists(fileImpostazioni)) { return; }
 
             DataTable tabella = new DataTable("Form");
@@ -698,7 +698,7 @@ namespace Taggy.Module.Utility
                         x = margine;
                         y = margine;
                     }
-                    form1.Location = new Point(x, y);
+                    form.Location = new Point(x, y);
                 }
             }
 
@@ -714,13 +714,13 @@ namespace Taggy.Module.Utility
                     // checked.
                     if (w > 200)
                     {
-                        form1.Size = new Size(w, h);
+                        form.Size = new Size(w, h);
                     }
                     else
                     {
                         int larghezzaSchermo = Screen.PrimaryScreen.Bounds.Width;
                         int altezzaSchermo = Screen.PrimaryScreen.Bounds.Height;
-                        form1.Size = new Size(larghezzaSchermo - margine * 2, altezzaSchermo - margine * 2);
+                        form.Size = new Size(larghezzaSchermo - margine * 2, altezzaSchermo - margine * 2);
                     }
                 }
             }
@@ -758,7 +758,7 @@ namespace Taggy.Module.Utility
                     }
                 }
 
-                List<PanelControl> pannelli = Ricava_Pannelli(form1);
+                List<PanelControl> pannelli = Ricava_Pannelli(form);
                 // Only panels with both a positive width and height saved are resized. Fill-docked
                 // panels are skipped because their size follows the parent.
                 foreach (Pannello_Dimensioni item in dimensioni.Where(x => x.w > 0 && x.h > 0))
@@ -773,11 +773,11 @@ namespace Taggy.Module.Utility
             }
         }
 
-        public static void Salva_ImpostazioniFinestra(string nomeProgramma, Form form1, bool memorizza_DimensioniPannelli = false)
+        public static void Salva_ImpostazioniFinestra(string nomeProgramma, Form form, bool memorizza_DimensioniPannelli = false)
         {
-            int x = form1.Location.X;
-            int y = form1.Location.Y;
-            string fileImpostazioni = Path.Combine(TrovaOCrea_CartellaProgramma(Path.Combine(SottoCartella_PosizioniFinestre, nomeProgramma)), form1.Name + ".xml");
+            int x = form.Location.X;
+            int y = form.Location.Y;
+            string fileImpostazioni = Path.Combine(TrovaOCrea_CartellaProgramma(Path.Combine(SottoCartella_PosizioniFinestre, nomeProgramma)), form.Name + ".xml");
 
             DataTable tabella = new DataTable("Form");
             tabella.Columns.Add("nome_campo", typeof(string));
@@ -800,17 +800,17 @@ namespace Taggy.Module.Utility
 
                 riga = tabella.NewRow();
                 riga["nome_campo"] = "w";
-                riga["valore_campo"] = form1.Size.Width;
+                riga["valore_campo"] = form.Size.Width;
                 tabella.Rows.Add(riga);
 
                 riga = tabella.NewRow();
                 riga["nome_campo"] = "h";
-                riga["valore_campo"] = form1.Size.Height;
+                riga["valore_campo"] = form.Size.Height;
                 tabella.Rows.Add(riga);
 
                 if (memorizza_DimensioniPannelli)
                 {
-                    foreach (PanelControl pannello in Ricava_Pannelli(form1))
+                    foreach (PanelControl pannello in Ricava_Pannelli(form))
                     {
                         riga = tabella.NewRow();
                         riga["nome_campo"] = "panel_" + pannello.Name + "_h";

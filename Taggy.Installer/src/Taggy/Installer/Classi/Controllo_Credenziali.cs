@@ -26,12 +26,12 @@ namespace Taggy.Installer.Classi
              *    Fallback → se interactive non va, riprova con LOGON32_LOGON_NETWORK (3)    */
             IntPtr tokenUtente = IntPtr.Zero;
 
-            int[] tipiEcredenziali = {
+            int[] tipiLogon = {
                 2,   // LOGON32_LOGON_INTERACTIVE
                 3    // LOGON32_LOGON_NETWORK
             };
 
-            foreach (var modo in tipiEcredenziali)
+            foreach (var modo in tipiLogon)
             {
                 // Each logon type is tried in order, interactive first and network second; the
                 // first success ends the loop, so network logon is attempted only if interactive

@@ -201,7 +201,7 @@ namespace Taggy.Installer.UC
         {
             string uninstaller_ExePath = System.IO.Path.Combine(installPath, "Taggy.Installer.exe");
             using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(
-                @"Software\Microsoft\Windows\CurrentVersion\Uninstall\Taggy", true))
+                Chiave_Disinstallazione, true))
             {
                 key.SetValue("DisplayName", "Taggy");
                 key.SetValue("DisplayVersion", "1.0");
