@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Taggy.Tests
 {
-    /// <summary>Taggy.Designer: its window, canvas and dialogs (D1-D11).</summary>
+    /// <summary>Taggy.Designer: its window, canvas and dialogs.</summary>
     public class DesignerTests
     {
         /// <summary>Form_Principale shown, with one pixel per millimetre on the canvas.</summary>
@@ -41,7 +41,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D1_Avvio_ConnetteILDatabase_LeggeIDpi_EMostraUnEtichettaVuota()
+        public void Avvio_ConnetteILDatabase_LeggeIDpi_EMostraUnEtichettaVuota()
         {
             using (Form_Principale f = new Form_Principale())
             {
@@ -82,7 +82,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D2_PulsantiStrumento_SiEscludono_EOgnunoAggiungeIlSuoElemento()
+        public void PulsantiStrumento_SiEscludono_EOgnunoAggiungeIlSuoElemento()
         {
             using (Form_Principale f = Apri_Principale(out classe_Disegno disegno))
             {
@@ -111,7 +111,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D2_Seleziona_SelezionaSpostaERidimensiona()
+        public void Seleziona_SelezionaSpostaERidimensiona()
         {
             Globale_Module.Impostazioni_Designer = new Impostazioni_Designer { DPI_SCHERMO_X = 25.4f, DPI_SCHERMO_Y = 25.4f };
             classe_Disegno d = new classe_Disegno(false) { PropertyGridControl1 = new PropertyGridControl() };
@@ -133,7 +133,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D3_Proprieta_RigheDelTipo_ModificaRifiutoEdCondizione()
+        public void Proprieta_RigheDelTipo_ModificaRifiutoEdCondizione()
         {
             using (Form_Principale f = Apri_Principale(out classe_Disegno disegno))
             {
@@ -172,7 +172,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D4_SelezionaTutto_Copia_Incolla_Elimina()
+        public void SelezionaTutto_Copia_Incolla_Elimina()
         {
             classe_Disegno d = new classe_Disegno(false);
             d.Imposta_Forma(classe_Disegno.enum_Forme.rettangolo);
@@ -195,7 +195,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D5_D10_LaTelaSegueDpiEZoom_LaRotellaSenzaCtrlNonZooma()
+        public void LaTelaSegueDpiEZoom_LaRotellaSenzaCtrlNonZooma()
         {
             Globale_Module.Impostazioni_Designer = new Impostazioni_Designer { DPI_SCHERMO_X = 254f, DPI_SCHERMO_Y = 127f };
             classe_Disegno d = new classe_Disegno(false);
@@ -209,7 +209,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D9_Proprieta_OkScriveNellEtichetta_AnnullaNo()
+        public void Proprieta_OkScriveNellEtichetta_AnnullaNo()
         {
             Etic_Main etichetta = new Etic_Main();
             Aiuto.Quando_Aperto<Form_Proprieta_Etichetta>(f =>
@@ -234,7 +234,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D10_Impostazioni_SalvaIDpiNelDatabase()
+        public void Impostazioni_SalvaIDpiNelDatabase()
         {
             Aiuto.Connetti();
             string err = null;
@@ -254,7 +254,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void D11_LaPosizioneDellaFinestraTornaAlProssimoAvvio()
+        public void LaPosizioneDellaFinestraTornaAlProssimoAvvio()
         {
             using (Form_Principale f = Apri_Principale(out _))
             {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Taggy.Tests
 {
-    /// <summary>Taggy.Installer: the wizard, the installation and the uninstall (I1-I3).</summary>
+    /// <summary>Taggy.Installer: the wizard, the installation and the uninstall.</summary>
     public class InstallerTests
     {
         private const string Utente_Servizio = "taggyservizio";
@@ -40,7 +40,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void I1_I2_I3_Procedura_RegoleInstallazioneEDisinstallazione()
+        public void Procedura_RegoleInstallazioneEDisinstallazione()
         {
             Crea_Utente_Servizio();
             string cartella = Path.Combine(Path.GetTempPath(), "taggy installato_" + Guid.NewGuid().ToString("N"));

@@ -11,11 +11,11 @@ using Xunit;
 
 namespace Taggy.Tests
 {
-    /// <summary>Taggy.Manager: the printers form and the project calls (G2, G3).</summary>
+    /// <summary>Taggy.Manager: the printers form and the project calls.</summary>
     public class ManagerTests
     {
         [Fact]
-        public void G2_Stampanti_OgniStampanteCloudPrendeUnaStampanteDelSistema_AnnullaRipristina()
+        public void Stampanti_OgniStampanteCloudPrendeUnaStampanteDelSistema_AnnullaRipristina()
         {
             Globale_Module.Stampanti = new List<L_STAMPANTI>
             {
@@ -51,7 +51,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void G3_Progetti_NuovoTriggerConfrontoESvuota()
+        public void Progetti_NuovoTriggerConfrontoESvuota()
         {
             string err = null;
             Progetto_class prog = Utility_Manager.Crea_Nuovo_Progetto(ref err);

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Taggy.Tests
 {
-    /// <summary>Taggy.Module's public calls (M1-M11) and the label model.</summary>
+    /// <summary>Taggy.Module's public calls and the label model.</summary>
     public class ModuleTests
     {
         private static Etic_Main Etichetta_DiOgniTipo()
@@ -47,7 +47,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M1_GeneraZPL_UnCampoPerTipo()
+        public void GeneraZPL_UnCampoPerTipo()
         {
             string zpl = new StampaEtichetta_Helper().GeneraZPL(Etichetta_DiOgniTipo());
             // 203 DPI: 10 mm = 79 dots, 5 mm = 39, 30 mm = 239, 20 mm wide = 159, 10 mm high = 79; pen 2 = 6 dots.
@@ -69,7 +69,7 @@ namespace Taggy.Tests
         [InlineData(90, "^FO279,79", "^BCR,79,")]
         [InlineData(180, "^FO559,279", "^BCI,79,")]
         [InlineData(270, "^FO39,559", "^BCB,79,")]
-        public void M1_GeneraZPL_RuotaLeCoordinate(int orientamento, string origine, string barcode)
+        public void GeneraZPL_RuotaLeCoordinate(int orientamento, string origine, string barcode)
         {
             Etic_Main e = Etichetta_DiOgniTipo();
             e.Orientamento = orientamento;
@@ -80,7 +80,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M2_D8_StampaMista_BitmapEdCampiNativi_AllaStampante()
+        public void StampaMista_BitmapEdCampiNativi_AllaStampante()
         {
             DateTime prima = DateTime.UtcNow.AddSeconds(-1);
             string err = null;
@@ -97,7 +97,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M1_StampaZplPuro_AllaStampante()
+        public void StampaZplPuro_AllaStampante()
         {
             DateTime prima = DateTime.UtcNow.AddSeconds(-1);
             string err = null;
@@ -132,7 +132,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public async Task M3_InviaZplInRete_ArrivaAlDestinatario()
+        public async Task InviaZplInRete_ArrivaAlDestinatario()
         {
             TcpListener ascolto = new TcpListener(IPAddress.Loopback, 0);
             ascolto.Start();
@@ -149,7 +149,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M4_ElencaStampanti_TrovaLaCodaCups()
+        public void ElencaStampanti_TrovaLaCodaCups()
         {
             InfoStampante s = StampantiHelper.ElencaStampanti().Single(x => x.Nome == "Taggy_ZPL");
             Assert.True(s.Locale);
@@ -159,7 +159,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public async Task M5_Controlla_SenzaAccesso_EConAccessoRifiutato()
+        public async Task Controlla_SenzaAccesso_EConAccessoRifiutato()
         {
             string err = null;
             Cripto_Helper.CancellaFile_Login(ref err);
@@ -196,7 +196,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public async Task M5_LeAltreChiamate_RicevonoIlRifiuto()
+        public async Task LeAltreChiamate_RicevonoIlRifiuto()
         {
             Assert.Contains("Accesso negato", await Cloud_Helper.AggiornaPassword_Cloud("mario", "vecchia", "nuova", null));
             Assert.Contains("Accesso negato", (await Cloud_Helper.CreaUtenteTrial_Cloud(new CreaUtente_Request { Utente = "mario" })).Errore);
@@ -210,7 +210,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M5_NuovaPassword_EdNuovoUtente_MostranoIlRifiuto()
+        public void NuovaPassword_EdNuovoUtente_MostranoIlRifiuto()
         {
             Login_Dati dati = new Login_Dati { Utente = "mario", Password = "vecchia" };
             string err = null;
@@ -236,7 +236,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M6_CriptoHelper_FileCriptati_EFileRovinato()
+        public void CriptoHelper_FileCriptati_EFileRovinato()
         {
             string err = null;
             Cripto_Helper.SalvaFile_Login("mario", "segreta", "LIC-1", ref err);
@@ -254,7 +254,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M7_ScambioEditorServizio_NelDatabase()
+        public void ScambioEditorServizio_NelDatabase()
         {
             Aiuto.Connetti();
             string err = null;
@@ -277,7 +277,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M8_D6_D7_EtichettaSalvataERiletta_StessiElementi()
+        public void EtichettaSalvataERiletta_StessiElementi()
         {
             Etic_Main e = Etichetta_DiOgniTipo();
             string err = null;
@@ -299,7 +299,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M8_CaricaFileProgetto_EstensioneEFileMancante()
+        public void CaricaFileProgetto_EstensioneEFileMancante()
         {
             string err = null;
             string base_ = Path.Combine(Path.GetTempPath(), "progetto_taggy");
@@ -310,7 +310,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M9_CopiaEConfronto()
+        public void CopiaEConfronto()
         {
             string err = null;
             L_STAMPANTI copia = new L_STAMPANTI();
@@ -326,14 +326,14 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public void M10_AccessoCartellaLocale()
+        public void AccessoCartellaLocale()
         {
             Assert.True(FolderAccessChecker.Accesso_Consentito(Path.GetTempPath(), null, null, null));
             Assert.False(FolderAccessChecker.Accesso_Consentito("/non/esiste/taggy", "u", "p", null));
         }
 
         [Fact]
-        public void M11_IdentificativiHardware()
+        public void IdentificativiHardware()
         {
             Identificativi_Hardware hw = InfoSistema.Recupera_IdentificativiHardware();
             Assert.NotNull(hw.Mac_Addresses);
