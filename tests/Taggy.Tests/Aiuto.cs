@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Taggy.Module.Utility;
 using Xunit;
@@ -64,6 +65,15 @@ namespace Taggy.Tests
         public static void Chiudi_MessageBox(Action<string> testo = null)
         {
             Quando_Aperto<Form>(f => { testo?.Invoke(f.Text); f.Close(); }, f => f.GetType().Name == "MessageBoxForm");
+        }
+
+        /// <summary>
+        /// A call of the cloud, waited for on a pool thread: the test stays on its thread, where Mono's
+        /// Windows Forms keep the one control that every form's answer is posted to.
+        /// </summary>
+        public static T Attendi<T>(Func<Task<T>> chiamata)
+        {
+            return Task.Run(chiamata).GetAwaiter().GetResult();
         }
 
         public static void Clic(Form form, string pulsante)

@@ -132,7 +132,7 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public async Task InviaZplInRete_ArrivaAlDestinatario()
+        public void InviaZplInRete_ArrivaAlDestinatario()
         {
             TcpListener ascolto = new TcpListener(IPAddress.Loopback, 0);
             ascolto.Start();
@@ -144,7 +144,7 @@ namespace Taggy.Tests
                     return r.ReadToEnd();
             });
             StampantiHelper.Invia_ZPL_StampanteRete("^XA^FDcaffè^FS^XZ", "127.0.0.1", porta);
-            Assert.Equal("^XA^FDcaffè^FS^XZ", await ricevuto);
+            Assert.Equal("^XA^FDcaffè^FS^XZ", ricevuto.Result);
             ascolto.Stop();
         }
 
@@ -159,17 +159,17 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public async Task Controlla_SenzaAccesso_EConAccessoRifiutato()
+        public void Controlla_SenzaAccesso_EConAccessoRifiutato()
         {
             string err = null;
             Cripto_Helper.CancellaFile_Login(ref err);
-            Assert.Contains("Utente non loggato", await Cloud_Helper.Controlla(true));
+            Assert.Contains("Utente non loggato", Aiuto.Attendi(() => Cloud_Helper.Controlla(true)));
 
             // With a saved sign-in the service is asked; its refusal comes back, and the local files are gone.
             Cripto_Helper.SalvaFile_Login("mario", "segreta", "LIC-1", ref err);
             Cripto_Helper.SalvaFile_Stampanti(new List<L_STAMPANTI> { new L_STAMPANTI { NOME_INTERNO = "A" } }, ref err);
             Assert.Null(err);
-            Assert.Contains("Accesso negato", await Cloud_Helper.Controlla(true));
+            Assert.Contains("Accesso negato", Aiuto.Attendi(() => Cloud_Helper.Controlla(true)));
             Assert.False(File.Exists(Cripto_Helper.File_Login));
             Assert.Null(Cripto_Helper.LeggiFile_Stampanti(ref err));
 
@@ -179,7 +179,7 @@ namespace Taggy.Tests
             campo.SetValue(null, new HttpClient(new Risposta_Vuota()) { BaseAddress = new Uri("http://127.0.0.1/") });
             try
             {
-                Assert.Equal("Nessuna risposta dal servizio", (await Cloud_Helper.FaiTutto_Cloud(new Login_Dati { Utente = "mario" }, false)).Errore_Login);
+                Assert.Equal("Nessuna risposta dal servizio", Aiuto.Attendi(() => Cloud_Helper.FaiTutto_Cloud(new Login_Dati { Utente = "mario" }, false)).Errore_Login);
             }
             finally
             {
@@ -196,16 +196,16 @@ namespace Taggy.Tests
         }
 
         [Fact]
-        public async Task LeAltreChiamate_RicevonoIlRifiuto()
+        public void LeAltreChiamate_RicevonoIlRifiuto()
         {
-            Assert.Contains("Accesso negato", await Cloud_Helper.AggiornaPassword_Cloud("mario", "vecchia", "nuova", null));
-            Assert.Contains("Accesso negato", (await Cloud_Helper.CreaUtenteTrial_Cloud(new CreaUtente_Request { Utente = "mario" })).Errore);
+            Assert.Contains("Accesso negato", Aiuto.Attendi(() => Cloud_Helper.AggiornaPassword_Cloud("mario", "vecchia", "nuova", null)));
+            Assert.Contains("Accesso negato", Aiuto.Attendi(() => Cloud_Helper.CreaUtenteTrial_Cloud(new CreaUtente_Request { Utente = "mario" })).Errore);
 
             string err = null;
             Cripto_Helper.CancellaFile_Login(ref err);
-            Assert.Contains("Utente non loggato", await Cloud_Helper.AggiornaStampanti_SulCloud(new List<L_STAMPANTI>()));
+            Assert.Contains("Utente non loggato", Aiuto.Attendi(() => Cloud_Helper.AggiornaStampanti_SulCloud(new List<L_STAMPANTI>())));
             Cripto_Helper.SalvaFile_Login("mario", "segreta", "LIC-1", ref err);
-            Assert.Contains("Accesso negato", await Cloud_Helper.AggiornaStampanti_SulCloud(new List<L_STAMPANTI>()));
+            Assert.Contains("Accesso negato", Aiuto.Attendi(() => Cloud_Helper.AggiornaStampanti_SulCloud(new List<L_STAMPANTI>())));
             Cripto_Helper.CancellaFile_Login(ref err);
         }
 
